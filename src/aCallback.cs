@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// A timed step with no animation of its own, used only for its callbacks and delay.
+/// </summary>
+public class aCallback : aBreeze<aCallback>
+{
+	public aCallback()
+	{
+	}
+}
