@@ -807,7 +807,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 							newScores += (GameCenterController.IsLoggedIn ? Social.localUser.userName : facebookCtrl.IsLoggedIn || facebookCtrl.HasLocalLog ? AccSession.UserName : LanguageScript.GetText(LanguageScript.StringType.MenuLabels,1)) + ";" + score + "*";
 							count++;
 						}
-						newScores += theScores[i] + "*";
+						if(count < 20) newScores += theScores[i] + "*";
 						count++;
 					}
 				}

@@ -136,11 +136,12 @@ public class GameCenterController : MonoBehaviour
 	/// <param name="value">Value.</param>
 	public void Authentificated(string value)
 	{
+		logging = false;
 		if( value != string.Empty)
 		{
 			GooglePlayUserName = value;
-			logging = false;
 			loggedIn = true;
+			AppController.Default.DidAuthenticate(value, value);
 		}
 	}
 	

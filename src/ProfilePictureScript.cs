@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook;
-using calvovoFacebook;
 
 public class ProfilePictureScript : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using calvovoFacebook;
 using Facebook;
 
 public class ScoreBubble : MonoBehaviour

@@ -756,6 +756,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                     ScoreBubble bubble = sb.GetComponent("ScoreBubble") as ScoreBubble;
                     bubble.Init(evt.Info);
                     bubble.Run();
+                    rowsMade++; // one score bubble a blasted row
                 }
                 break;
 

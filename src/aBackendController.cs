@@ -11,7 +11,7 @@ public class aBackendController : MonoBehaviour
     public static aBackendController main;
     
     // private
-    private readonly string url = "http://backend.example/";
+    private readonly string url = System.Environment.GetEnvironmentVariable("BACKEND_URL") ?? "http://backend.example/";
     private readonly string code = "API_CODE_PLACEHOLDER";
     
     private readonly string keyId = "KEY_ID_PLACEHOLDER";

@@ -138,9 +138,10 @@ public abstract class aBreeze
 		if(paused)
 			return;
 		
-		// updateMethod becomes null once the step has finished, so Update must not be called after
-		// that unless removeOnFinish is false, which pauses instead.
-		updateMethod();
+		// With no updateMethod (zero delay and time, or none set), WaitUpdate begins and ends the step
+		// at once; a finished step is removed before its next update unless removeOnFinish is false,
+		// which pauses instead.
+		(updateMethod ?? WaitUpdate)();
 	}
 	
 	protected void SelectUpdateMethod()
@@ -155,7 +156,7 @@ public abstract class aBreeze
 		}
 		else
 		{
-			// With zero delay and zero time, nothing runs, and the beginning callback never fires.
+			// With zero delay and zero time, Update falls back to WaitUpdate.
 			updateMethod = null;
 		}
 	}

@@ -1,3 +1,5 @@
+// aButton2 grew out of aButton; the scripts that still say aButton mean this class.
+global using aButton = aButton2;
 using UnityEngine;
 
 /// <summary>
@@ -298,6 +300,40 @@ public class aButton2 : aMenuElement
 			label.color = colorSchemes[colorScheme][(int)State.Default];
 	}
 	
+	// The calls of the older aButton, as anInterfaceController and the panels make them.
+	public void Press(bool first)
+	{
+		// Press(false) comes every frame while held, so only a button not pressed yet reacts.
+		if(first || state != (int)State.Pressed)
+			DidPress(first);
+	}
+
+	public void Release(bool onButton)
+	{
+		DidRelease(onButton);
+	}
+
+	public void SetLabel(string text)
+	{
+		Label.text = text;
+	}
+
+	public void Activate()
+	{
+		allowInput = true;
+	}
+
+	public void Deactivate()
+	{
+		allowInput = false;
+	}
+
+	public void Uncheck()
+	{
+		state = (int)State.Default;
+		Refresh();
+	}
+
 	public void SetState(int newState)
 	{
 		// Wraps by info, e.g. state 5 with info 3 gives 2; info must be non-zero.

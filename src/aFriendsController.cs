@@ -242,6 +242,7 @@ public class aFriendsController : MonoBehaviour
 			
 			AddFriend(friend[0], friend[1], Parse.Int(friend[2], 0), availableLevel);
 		}
+		SortFriends();
 		
 		AppController.Default.mainScrollList.Refresh();
 		AppController.Default.endScrollList.Refresh();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using calvovo;
 
 public class aLabel : MonoBehaviour {
 	

@@ -53,7 +53,7 @@ public class aLanguageButton : MonoBehaviour
 			return;
 		}
 
-		button.SetState(aButtonState.Selected);
+		button.SetState((int)aButtonState.Selected);
 	}
 	
 	public void Uncheck(bool sendMessage)
@@ -62,6 +62,6 @@ public class aLanguageButton : MonoBehaviour
 			return;
 		}
 		
-		button.SetState(aButtonState.Normal);		
+		button.SetState((int)aButtonState.Normal);		
 	}	
 }

@@ -59,7 +59,7 @@ public class aMenuTransition : MonoBehaviour {
 
 		case calvovo.TransitionType.Fade:
 			iTween.FadeUpdate(this.gameObject, transition.fromValue, 0f);
-			iTween.FadeTo(this.gameObject, iTween.Hash("time", transition.duration, "delay", transition.delay, "position", transition.toValue));
+			iTween.FadeTo(this.gameObject, iTween.Hash("time", transition.duration, "delay", transition.delay, "alpha", transition.toValue));
 			break;
 		}
 	}

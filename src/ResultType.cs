@@ -1,0 +1,1 @@
+public enum ResultType { Ok, Cancel, Buy }

@@ -1,0 +1,42 @@
+/// <summary>
+/// A step of the tutorials. The value indexes LanguageScript's tutorial messages (35 per language),
+/// so the order follows those texts; the steps whose text is empty are never shown in the chat.
+/// </summary>
+public enum TutorialPhase
+{
+	None,
+	TutorialMessage,
+	PlaceFirstBall,
+	MoveFirstSquare,
+	PlaceSecondBall,
+	MoveSecondSquare,
+	PlaceThirdBall,
+	MoveThirdSquare,
+	MoreRows,
+	PlaceBall,
+	MoveSquare,
+	MoreRowsWithOrb,
+	MoreRowsWithSquare,
+	BlockedSquare,
+	ChangeSpecial,
+	PlaceBallRow5,
+	MoveSquareRow5,
+	PlaceBallRow6,
+	MoveSquareRow6,
+	PlaceBallRow7,
+	MoveSquareRow7,
+	TriggerExplode,
+	ExplodeOrbs,
+	TutorialMidMessage,
+	SpecialBalls,
+	SpecialRotateBall,
+	SpecialChangeBall,
+	SpecialRotateBall2,
+	SpecialSquareSlide,
+	SpecialChangeBall2,
+	TutorialEndMessage,
+	ScrewInfo,
+	BombInfo,
+	DefuseTutorial,
+	DefuseInfo
+}

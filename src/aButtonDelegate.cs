@@ -1,0 +1,5 @@
+public interface aButtonDelegate
+{
+	void DidPressButton(int index);
+	void DidReleaseButton(int index);
+}

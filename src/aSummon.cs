@@ -1,0 +1,4 @@
+public interface aSummon
+{
+	void Call();
+}

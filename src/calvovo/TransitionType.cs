@@ -1,0 +1,4 @@
+namespace calvovo
+{
+	public enum TransitionType { None, Move, Fade, Mirror }
+}

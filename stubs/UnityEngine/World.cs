@@ -1,0 +1,157 @@
+// Stand-in for the Unity engine's player loop: the objects in the scene, Awake/Start/FixedUpdate/
+// Update/LateUpdate, deferred Destroy and level loading. Internal; the host drives it through EngineHost.
+// Written from the game's callers, not from Unity's source.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	internal static class World {
+		internal const float FixedStep = 0.02f;
+
+		internal static readonly List<GameObject> objects = new List<GameObject>();
+		static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+		internal static string pendingLevel;
+		internal static float time, fixedTime;
+		internal static int frame;
+
+		internal static void Register(GameObject go) { objects.Add(go); }
+
+		internal static void Clear() {
+			objects.Clear();
+			pendingDestroys.Clear();
+			pendingLevel = null;
+			Coroutines.Clear();
+		}
+
+		internal static void Activated(GameObject go) {
+			foreach(GameObject o in go.Subtree())
+				if(!o.destroyed && o.activeInHierarchy)
+					foreach(Component c in o.components.ToArray())
+						Awake(c);
+		}
+
+		internal static void Awake(Component c) {
+			if(c.awoken || c.destroyed)
+				return;
+			c.awoken = true;
+			if(c is MonoBehaviour)
+				Messages.Call(c, "Awake");
+		}
+
+		internal static void ScheduleDestroy(Object obj, float delay) {
+			if((object)obj == null)
+				return;
+			pendingDestroys.Add(new KeyValuePair<Object, float>(obj, time + delay));
+		}
+
+		// One frame: input, Start, FixedUpdate at fixed steps, Update, coroutines, LateUpdate, then the
+		// destroys that are due and a pending level load.
+		internal static void Step(float frameTime) {
+			frame++;
+			time += frameTime;
+			Time.deltaTime = frameTime;
+			Time.time = time;
+			Input.BeginFrame();
+
+			foreach(MonoBehaviour b in Live())
+				if(b.awoken && !b.started && b.gameObject.activeInHierarchy) {
+					b.started = true;
+					Messages.Call(b, "Start");
+				}
+
+			while(fixedTime + FixedStep <= time + 1e-5f) {
+				fixedTime += FixedStep;
+				Time.deltaTime = FixedStep;
+				Time.time = fixedTime;
+				Run("FixedUpdate");
+			}
+			Time.deltaTime = frameTime;
+			Time.time = time;
+
+			Run("Update");
+			Coroutines.Tick();
+			Run("LateUpdate");
+			EndOfFrame();
+		}
+
+		static void Run(string message) {
+			foreach(MonoBehaviour b in Live())
+				if(b.started && !b.destroyed && b.gameObject.activeInHierarchy)
+					Messages.Call(b, message);
+		}
+
+		static List<MonoBehaviour> Live() {
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach(GameObject go in objects.ToArray())
+				if(!go.destroyed && go.activeInHierarchy)
+					foreach(Component c in go.components)
+						if(c is MonoBehaviour && !c.destroyed)
+							list.Add((MonoBehaviour)c);
+			return list;
+		}
+
+		static void EndOfFrame() {
+			List<Object> due = new List<Object>();
+			for(int i = 0; i < pendingDestroys.Count; i++)
+				if(pendingDestroys[i].Value <= time + 1e-5f) {
+					due.Add(pendingDestroys[i].Key);
+					pendingDestroys.RemoveAt(i--);
+				}
+			foreach(Object obj in due)
+				DestroyNow(obj);
+
+			if(pendingLevel != null) {
+				string level = pendingLevel;
+				pendingLevel = null;
+				EngineHost.LoadScene(level);
+			}
+		}
+
+		internal static void DestroyNow(Object obj) {
+			if(obj.destroyed)
+				return;
+			GameObject go = obj as GameObject;
+			if(go != null) {
+				List<GameObject> tree = go.Subtree();
+				if(go.transform.parentTransform != null)
+					go.transform.parentTransform.children.Remove(go.transform);
+				foreach(GameObject o in tree) {
+					foreach(Component c in o.components)
+						DestroyComponent(c);
+					o.destroyed = true;
+					objects.Remove(o);
+				}
+				return;
+			}
+			Component component = obj as Component;
+			if(component is Transform) {
+				Debug.LogError("Can't destroy Transform component of '" + component.name + "'.");
+				return;
+			}
+			if(component != null) {
+				DestroyComponent(component);
+				component.owner.components.Remove(component);
+				return;
+			}
+			obj.destroyed = true;
+		}
+
+		static void DestroyComponent(Component c) {
+			if(c.destroyed)
+				return;
+			c.destroyed = true;
+			if(c.awoken && c is MonoBehaviour)
+				Messages.Call(c, "OnDestroy");
+		}
+
+		// Every object goes (OnDestroy runs), as when Unity loads a level.
+		internal static void DestroyAll() {
+			foreach(GameObject go in objects.ToArray())
+				if(go.transform.parentTransform == null)
+					DestroyNow(go);
+			objects.Clear();
+			pendingDestroys.Clear();
+			Coroutines.Clear();
+		}
+	}
+}
