@@ -199,9 +199,7 @@ namespace BlastBall
 					}
 				}
 			}
-			if(equipped >= 3) {
-				Mission(MissionType.Equip3Boosts);
-			}
+			Mission(MissionType.Equip3Boosts, equipped >= 3);
 		}
 
 		#region Events
@@ -604,13 +602,9 @@ namespace BlastBall
 			OrbType type = ball.type;
 			Change(ball, AppEventType.UseSpecial, line, column);
 			v.specialsUsed++;
-			if(type == OrbType.White) {
-				Mission(MissionType.Use3YellowSpecials);
-			}
-			else {
-				Mission(MissionType.Use3PurpleSpecials);
-				Mission(MissionType.Use10PurpleSpecials);
-			}
+			Mission(MissionType.Use3YellowSpecials, type == OrbType.White);
+			Mission(MissionType.Use3PurpleSpecials, type == OrbType.Black);
+			Mission(MissionType.Use10PurpleSpecials, type == OrbType.Black);
 			return true;
 		}
 
@@ -667,7 +661,7 @@ namespace BlastBall
 			v.screwCleared = true;
 			Mission(MissionType.UseUnscrew);
 			Mission(MissionType.Use5Unscrews);
-			Mission(MissionType.UseDefuseAndUnscrew, 12);
+			Mission(MissionType.UseDefuseAndUnscrew, true, 12);
 			Achieve(GameCenterController.AchievementType.UnscrewScrewBall);
 			return true;
 		}
@@ -685,11 +679,9 @@ namespace BlastBall
 			int counter = ball.GetCounter();
 			Change(ball, AppEventType.DefuseBomb, line, column);
 			Mission(MissionType.UseDefuse);
-			Mission(MissionType.UseDefuseAndUnscrew, 11);
+			Mission(MissionType.UseDefuseAndUnscrew, true, 11);
 			Achieve(GameCenterController.AchievementType.DefuseABomb);
-			if(counter == 1) {
-				Achieve(GameCenterController.AchievementType.DefuseBombWithOneMoreTurnOnTimer);
-			}
+			Achieve(GameCenterController.AchievementType.DefuseBombWithOneMoreTurnOnTimer, counter == 1);
 			return true;
 		}
 
@@ -818,16 +810,10 @@ namespace BlastBall
 				combo.Info = wave;
 				Add(combo, end);
 				Mission(MissionType.Combo2);
-				if(wave >= 3) {
-					Mission(MissionType.Combo3);
-					Mission(MissionType.TwoCombo3);
-				}
-				if(wave >= 4) {
-					Mission(MissionType.Combo4);
-				}
-				if(v.multiplier == 6) {
-					Mission(MissionType.ComboAtMultiplier6);
-				}
+				Mission(MissionType.Combo3, wave >= 3);
+				Mission(MissionType.TwoCombo3, wave >= 3);
+				Mission(MissionType.Combo4, wave >= 4);
+				Mission(MissionType.ComboAtMultiplier6, v.multiplier == 6);
 			}
 		}
 
@@ -872,87 +858,39 @@ namespace BlastBall
 			}
 
 			bool diagonal = first.line != last.line && first.column != last.column;
-			bool allSpecial = specials == n;
+			bool all = specials == n;
+			bool white = colour == OrbType.White;
+			bool black = colour == OrbType.Black;
 			Mission(first.line == last.line ? MissionType.BlastHorizontalRow
 				: (diagonal ? MissionType.BlastDiagonalRow : MissionType.BlastVerticalRow));
 			Mission(MissionType.Blast10Rows);
-			if(n >= 6) {
-				Mission(MissionType.Blast10RowsOf6);
-			}
-			if(bomb) {
-				Mission(MissionType.BlastRowWithBomb);
-			}
-			if(screw) {
-				Mission(MissionType.BlastRowWithScrew);
-			}
-			if(bomb && screw) {
-				Mission(MissionType.BlastRowWithBombAndScrew);
-			}
-			if(bombOnOne) {
-				Mission(MissionType.BlastBombOnOne);
-			}
-			if(act == Act.Slide) {
-				Mission(MissionType.BlastRowBySliding);
-			}
-			else if(act == Act.Change) {
-				Mission(MissionType.BlastRowByChangingColor);
-			}
-			else if(act == Act.Rotate) {
-				Mission(MissionType.BlastRowByRotating);
-				Achieve(GameCenterController.AchievementType.BlastRowRotatingSquare);
-			}
-			if(colour == OrbType.White) {
-				if(n >= 6) {
-					Mission(MissionType.BlastRowOf6Yellow);
-					Mission(MissionType.Blast3RowsOf6Yellow);
-				}
-				if(n >= 7) {
-					Mission(MissionType.BlastRowOf7Yellow);
-				}
-				if(n == 8) {
-					Mission(MissionType.BlastRowOf8Yellow);
-				}
-				if(allSpecial) {
-					Mission(MissionType.BlastRowOfYellowSpecials);
-				}
-			}
-			else if(colour == OrbType.Black) {
-				if(n >= 6) {
-					Mission(MissionType.BlastRowOf6Purple);
-					Mission(MissionType.Blast3RowsOf6Purple);
-				}
-				if(n >= 7) {
-					Mission(MissionType.BlastRowOf7Purple);
-				}
-				if(n == 8) {
-					Mission(MissionType.BlastRowOf8Purple);
-				}
-				if(allSpecial) {
-					Mission(MissionType.BlastRowOfPurpleSpecials);
-				}
-			}
-			if(allSpecial && n >= 6) {
-				Mission(MissionType.BlastRowOf6Specials);
-			}
-			if(allSpecial && n >= 7) {
-				Mission(MissionType.BlastRowOf7Specials);
-			}
-			if(n == 8) {
-				if(allSpecial) {
-					Mission(MissionType.BlastRowOf8Specials);
-				}
-				if(diagonal) {
-					Mission(MissionType.BlastDiagonalRowOf8);
-					Achieve(GameCenterController.AchievementType.CreateDiagonal8InARow);
-					if(allSpecial) {
-						Mission(MissionType.BlastDiagonalRowOf8Specials);
-					}
-				}
-				else {
-					Achieve(allSpecial ? GameCenterController.AchievementType.CreateVertOrHor8InARowOnlySpecials
-						: GameCenterController.AchievementType.CreateVertOrHor8InARow);
-				}
-			}
+			Mission(MissionType.Blast10RowsOf6, n >= 6);
+			Mission(MissionType.BlastRowWithBomb, bomb);
+			Mission(MissionType.BlastRowWithScrew, screw);
+			Mission(MissionType.BlastRowWithBombAndScrew, bomb && screw);
+			Mission(MissionType.BlastBombOnOne, bombOnOne);
+			Mission(MissionType.BlastRowBySliding, act == Act.Slide);
+			Mission(MissionType.BlastRowByChangingColor, act == Act.Change);
+			Mission(MissionType.BlastRowByRotating, act == Act.Rotate);
+			Mission(MissionType.BlastRowOf6Yellow, white && n >= 6);
+			Mission(MissionType.Blast3RowsOf6Yellow, white && n >= 6);
+			Mission(MissionType.BlastRowOf7Yellow, white && n >= 7);
+			Mission(MissionType.BlastRowOf8Yellow, white && n == 8);
+			Mission(MissionType.BlastRowOfYellowSpecials, white && all);
+			Mission(MissionType.BlastRowOf6Purple, black && n >= 6);
+			Mission(MissionType.Blast3RowsOf6Purple, black && n >= 6);
+			Mission(MissionType.BlastRowOf7Purple, black && n >= 7);
+			Mission(MissionType.BlastRowOf8Purple, black && n == 8);
+			Mission(MissionType.BlastRowOfPurpleSpecials, black && all);
+			Mission(MissionType.BlastRowOf6Specials, all && n >= 6);
+			Mission(MissionType.BlastRowOf7Specials, all && n >= 7);
+			Mission(MissionType.BlastRowOf8Specials, all && n == 8);
+			Mission(MissionType.BlastDiagonalRowOf8, diagonal && n == 8);
+			Mission(MissionType.BlastDiagonalRowOf8Specials, diagonal && all && n == 8);
+			Achieve(GameCenterController.AchievementType.BlastRowRotatingSquare, act == Act.Rotate);
+			Achieve(GameCenterController.AchievementType.CreateDiagonal8InARow, diagonal && n == 8);
+			Achieve(GameCenterController.AchievementType.CreateVertOrHor8InARow, !diagonal && n == 8);
+			Achieve(GameCenterController.AchievementType.CreateVertOrHor8InARowOnlySpecials, !diagonal && all && n == 8);
 			return new ScoreInfo(1, specials, points, new Position[] { doubledCentre }, new int[] { n });
 		}
 
@@ -1017,24 +955,16 @@ namespace BlastBall
 				OrbType type = square.logic[0].type;
 				white |= type == OrbType.White;
 				black |= type == OrbType.Black;
-				if(type == OrbType.Gray) {
-					Mission(MissionType.UberPowerSquare);
-					Achieve(GameCenterController.AchievementType.CreateUberPowerSquare);
-				}
-				else {
-					Mission(type == OrbType.White ? MissionType.YellowPowerSquare : MissionType.PurplePowerSquare);
-					if(points == MegaPoints) {
-						Mission(type == OrbType.White ? MissionType.YellowSpecialsPowerSquare : MissionType.PurpleSpecialsPowerSquare);
-						Achieve(GameCenterController.AchievementType.CreateSpecialPowerSquare);
-					}
-				}
-				if(++v.held[square.id] >= 3) {
-					Mission(MissionType.HoldPowerSquare3Turns);
-				}
+				Mission(MissionType.YellowPowerSquare, type == OrbType.White);
+				Mission(MissionType.PurplePowerSquare, type == OrbType.Black);
+				Mission(MissionType.YellowSpecialsPowerSquare, type == OrbType.White && points == MegaPoints);
+				Mission(MissionType.PurpleSpecialsPowerSquare, type == OrbType.Black && points == MegaPoints);
+				Mission(MissionType.UberPowerSquare, type == OrbType.Gray);
+				Mission(MissionType.HoldPowerSquare3Turns, ++v.held[square.id] >= 3);
+				Achieve(GameCenterController.AchievementType.CreateSpecialPowerSquare, type != OrbType.Gray && points == MegaPoints);
+				Achieve(GameCenterController.AchievementType.CreateUberPowerSquare, type == OrbType.Gray);
 			}
-			if(white && black) {
-				Mission(MissionType.PurpleAndYellowPowerSquares);
-			}
+			Mission(MissionType.PurpleAndYellowPowerSquares, white && black);
 
 			foreach(Square square in squares) {
 				for(int i = 0; i < 4; i++) {
@@ -1061,21 +991,11 @@ namespace BlastBall
 			foreach(Orb ball in Balls()) {
 				inPlay += ball.IsEmpty ? 0 : 1;
 			}
-			if(v.rows == 0 && inPlay >= 36) {
-				Mission(MissionType.Have36BallsWithoutRow);
-			}
-			if(v.rows == 0 && inPlay >= 39) {
-				Mission(MissionType.Have39BallsWithoutRow);
-			}
-			if(inPlay < 18) {
-				Mission(MissionType.LessThan18Balls);
-			}
-			if(inPlay < 14) {
-				Mission(MissionType.LessThan14Balls);
-			}
-			if(inPlay < 10) {
-				Mission(MissionType.LessThan10Balls);
-			}
+			Mission(MissionType.Have36BallsWithoutRow, v.rows == 0 && inPlay >= 36);
+			Mission(MissionType.Have39BallsWithoutRow, v.rows == 0 && inPlay >= 39);
+			Mission(MissionType.LessThan18Balls, inPlay < 18);
+			Mission(MissionType.LessThan14Balls, inPlay < 14);
+			Mission(MissionType.LessThan10Balls, inPlay < 10);
 
 			if(!v.over && gameMode == GameMode.Classic && v.ballsLeft == 0) {
 				End(EndType.NoMoreBalls);
@@ -1111,31 +1031,19 @@ namespace BlastBall
 			AppEvent fly = At(AppEventType.MultiplierFly, from);
 			fly.Info = multiplier;
 			Add(fly, delay);
-			if(multiplier >= 2) {
-				Mission(MissionType.Multiplier2);
-			}
-			if(multiplier >= 3) {
-				Mission(MissionType.Multiplier3);
-			}
-			if(multiplier >= 4) {
-				Mission(MissionType.Multiplier4);
-				Mission(MissionType.Multiplier4Again);
-			}
-			if(multiplier >= 5) {
-				Mission(MissionType.Multiplier5);
-			}
-			if(multiplier >= 6) {
-				Mission(MissionType.Multiplier6);
-			}
+			Mission(MissionType.Multiplier2, multiplier >= 2);
+			Mission(MissionType.Multiplier3, multiplier >= 3);
+			Mission(MissionType.Multiplier4, multiplier >= 4);
+			Mission(MissionType.Multiplier4Again, multiplier >= 4);
+			Mission(MissionType.Multiplier5, multiplier >= 5);
+			Mission(MissionType.Multiplier6, multiplier >= 6);
 		}
 
 		void AddScore(int points)
 		{
 			v.score += points;
 			for(int i = 0; i < scoreGoals.Length; i++) {
-				if(v.score >= scoreGoals[i]) {
-					Mission(scoreMissions[i]);
-				}
+				Mission(scoreMissions[i], v.score >= scoreGoals[i]);
 			}
 		}
 
@@ -1185,27 +1093,15 @@ namespace BlastBall
 			}
 			Add(new AppEvent(AppEventType.EndGame), delay + 0.5f);
 
-			if(superFinish) {
-				Achieve(GameCenterController.AchievementType.FinishedWithSuperFinishBoostEquiped);
-			}
-			if(blasted > 0) {
-				Mission(MissionType.SuperFinishBlast);
-			}
+			Achieve(GameCenterController.AchievementType.FinishedWithSuperFinishBoostEquiped, superFinish);
+			Mission(MissionType.SuperFinishBlast, blasted > 0);
 			if(v.endType == EndType.NoMoreBalls || v.endType == EndType.TableFull || v.endType == EndType.Bomb) {
 				bool allBalls = v.endType == EndType.NoMoreBalls;
-				if(allBalls) {
-					Mission(MissionType.FinishWith25Balls);
-					if(v.specialsUsed == 0) {
-						Mission(MissionType.FinishWith25BallsWithoutSpecials);
-					}
-					if(totalBalls > ClassicBalls) {
-						Mission(MissionType.FinishWith35Balls);
-					}
-				}
-				Mission(MissionType.Finish3GamesWith25Balls, allBalls ? 1 : -1);
-				if(v.screwsPlaced > 0 && !v.screwCleared) {
-					Mission(MissionType.FinishWithoutClearingScrews);
-				}
+				Mission(MissionType.FinishWith25Balls, allBalls);
+				Mission(MissionType.FinishWith25BallsWithoutSpecials, allBalls && v.specialsUsed == 0);
+				Mission(MissionType.FinishWith35Balls, allBalls && totalBalls > ClassicBalls);
+				Mission(MissionType.Finish3GamesWith25Balls, true, allBalls ? 1 : -1);
+				Mission(MissionType.FinishWithoutClearingScrews, v.screwsPlaced > 0 && !v.screwCleared);
 			}
 		}
 
@@ -1313,18 +1209,19 @@ namespace BlastBall
 			return boosts != null && System.Array.IndexOf(boosts, (int)boost) >= 0;
 		}
 
-		// Only missions of the current group, and only until they are done: AppController counts
-		// each report and takes a mission as done at exactly its goal.
-		void Mission(MissionType type, int info = 1)
+		// Reports a mission when done, if it is of the current group and not complete yet:
+		// AppController counts each report (info 1) and takes a mission as complete at exactly its
+		// goal.
+		void Mission(MissionType type, bool done = true, int info = 1)
 		{
-			if((int)type / Missions.perLevel == levelGroup && !missions.MissionCompleted(type)) {
+			if(done && (int)type / Missions.perLevel == levelGroup && !missions.MissionCompleted(type)) {
 				missions.DidCompleteMission(type, info);
 			}
 		}
 
-		void Achieve(GameCenterController.AchievementType type)
+		void Achieve(GameCenterController.AchievementType type, bool done = true)
 		{
-			if(gameMode == GameMode.Classic && GameCenterController.Default != null) {
+			if(done && gameMode == GameMode.Classic && GameCenterController.Default != null) {
 				GameCenterController.Default.DidCompleteAchievement(type, 100, true);
 			}
 		}
