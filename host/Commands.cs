@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -132,21 +133,17 @@ public static class Commands {
 				menus.Add("overlay " + go.name);
 			else if(go.GetComponent("aMenu") != null)
 				menus.Add("menu    " + go.name);
-			TextMesh text = go.GetComponent<TextMesh>();
-			if(text != null && !string.IsNullOrEmpty(text.text) && text.color.a > 0.01f)
-				items.Add(new KeyValuePair<Vector3, string>(go.transform.position, "text   " + Pos(go.transform.position) + "  \"" + text.text.Replace("\n", "\\n") + "\""));
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
 			if(sprite != null && sprite.sprite != null && sprite.color.a > 0.01f)
 				items.Add(new KeyValuePair<Vector3, string>(go.transform.position, "sprite " + Pos(go.transform.position) + "  " + sprite.sprite.name));
+			TextMesh text = go.GetComponent<TextMesh>();
+			if(text != null && !string.IsNullOrEmpty(text.text) && text.color.a > 0.01f)
+				items.Add(new KeyValuePair<Vector3, string>(go.transform.position, "text   " + Pos(go.transform.position) + "  \"" + text.text.Replace("\n", "\\n") + "\""));
 		}
-		items.Sort((a, b) => {
-			int byY = Math.Round(b.Key.y, 2).CompareTo(Math.Round(a.Key.y, 2));
-			return byY != 0 ? byY : Math.Round(a.Key.x, 2).CompareTo(Math.Round(b.Key.x, 2));
-		});
 		StringBuilder sb = new StringBuilder();
 		foreach(string m in menus)
 			sb.AppendLine(m);
-		foreach(KeyValuePair<Vector3, string> item in items)
+		foreach(KeyValuePair<Vector3, string> item in items.OrderBy(i => -Math.Round(i.Key.y, 2)).ThenBy(i => Math.Round(i.Key.x, 2)))
 			sb.AppendLine(item.Value);
 		return sb.Length == 0 ? "(nothing on screen)" : sb.ToString().TrimEnd();
 	}

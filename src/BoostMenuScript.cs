@@ -57,6 +57,7 @@ public class BoostMenuScript : MonoBehaviour, aButtonDelegate
 		// The pitch rises 0.06 per boost, reaching 1.54 for the tenth, so the sequence climbs.
 		SoundController.Default.PlayClip( boostShowSound, 1, 1 + i * 0.06f );
 		boosts[ i ].gameObject.SetActive( true );
+		boosts[ i ].allowInput = true; // the menu's AllowInput ran while the boosts were still hidden
 		
 		// Boost i is unlocked once ConsecutiveDays reaches i. Locked boosts show at half alpha and
 		// are forced to unselected.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using calvovo.UI;
 
 /// <summary>
 /// The app scene, in code: what the Unity editor's scene held. Everything is built inside
@@ -216,7 +215,9 @@ public static class AppScene {
 	static Animator Effect(string name, string sprite) {
 		GameObject go = Prefab(name, sprite, 2f, 2f);
 		go.AddComponent<DestroyAnimation>();
-		return go.AddComponent<Animator>();
+		Animator animator = go.AddComponent<Animator>();
+		EngineHost.SetClip(animator, 0.5f, "DestroyObject");
+		return animator;
 	}
 
 	// An aSpritePack with its painter preset, one sprite per name, none shown yet.
@@ -266,7 +267,7 @@ public static class AppScene {
 		aScrollBar bar = go.AddComponent<aScrollBar>();
 		bar.scrollArea = new Vector2(7.25f, 1.5f);
 		bar.scrollIndex = index;
-		// 928 x 192 px at 128 px a unit: the bar crops it to 24 + 892 * volume px
+		// the bar crops its texture to (24 + 892 * volume) x 192 px at 128 px a unit
 		bar.tracker = Kit.Sprite(Kit.Object(name + "Level", go, -3.625f, 0f), "volume_level", 7.25f, 1.5f);
 		return bar;
 	}
@@ -285,7 +286,9 @@ public static class AppScene {
 		list.entryTop = height / 2f - 0.4f;
 		list.entrySpace = 0.6f;
 
-		GameObject cameraObject = Kit.Object(prefix + "ScoresCamera", menu, 0f, centre);
+		// the list's own camera, outside the menu: the entries and the login texts hang under it, so
+		// they show only while the list is enabled, and the menu's input blocking leaves them alone
+		GameObject cameraObject = Kit.Object(prefix + "ScoresCamera", null, 0f, centre);
 		SetZ(cameraObject, -10f);
 		list.scrollCamera = cameraObject.AddComponent<Camera>();
 
@@ -308,15 +311,15 @@ public static class AppScene {
 			tab.stateSprites = new Sprite[] { tab.stateSprites[0], EngineHost.BlankSprite(tabArt[i] + "_selected", 3f, 0.9f) };
 			list.leaderboardButtons[i] = tab;
 		}
-		list.fbLoginButton = LoginText(prefix + "FacebookLogin", menu, centre, 20, app, 18);
-		list.gcLoginButton = LoginText(prefix + "GooglePlayLogin", menu, centre, 21, app, 17);
+		list.fbLoginButton = LoginText(prefix + "FacebookLogin", cameraObject, 20, app, 18);
+		list.gcLoginButton = LoginText(prefix + "GooglePlayLogin", cameraObject, 21, app, 17);
 		return list;
 	}
 
 	// A text that is its own button (index 20 or 21), shown over the list while logged out.
-	static TextMesh LoginText(string name, GameObject menu, float y, int index, AppController app, int text) {
-		aButton2 button = Kit.Button(name, menu, 0f, y, index, app, null, 9f, 3f, "login_text_area");
-		SetZ(button, -0.5f);
+	static TextMesh LoginText(string name, GameObject scrollCamera, int index, AppController app, int text) {
+		aButton2 button = Kit.Button(name, scrollCamera, 0f, 0f, index, app, null, 9f, 3f, "login_text_area");
+		SetZ(button, 9.5f);
 		TextMesh label = Lang(button.gameObject.AddComponent<TextMesh>(), LanguageScript.StringType.ButtonLabels, text);
 		button.gameObject.SetActive(false);
 		return label;

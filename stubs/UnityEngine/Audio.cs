@@ -66,9 +66,22 @@ namespace UnityEngine {
 
 	public sealed class Animator : Behaviour {
 		internal string state;
+		// The clip the state plays, as the host gives it (EngineHost.SetClip): its length and the
+		// animation event at its end.
+		internal float clipLength;
+		internal string endEvent;
 
-		public void Play(string stateName) { state = stateName; }
+		public void Play(string stateName) {
+			state = stateName;
+			if(endEvent != null)
+				World.ScheduleMessage(gameObject, endEvent, clipLength);
+		}
 
-		internal override void CopyTo(Component clone) { ((Animator)clone).state = state; }
+		internal override void CopyTo(Component clone) {
+			Animator a = (Animator)clone;
+			a.state = state;
+			a.clipLength = clipLength;
+			a.endEvent = endEvent;
+		}
 	}
 }

@@ -97,6 +97,12 @@ namespace UnityEngine {
 			return new Sprite(name, new Texture2D(name), new Rect(0f, 0f, width * 100f, height * 100f), new Vector2(0.5f, 0.5f), 100f);
 		}
 
+		// The clip an Animator plays: its length, and the animation event sent at its end.
+		public static void SetClip(Animator animator, float length, string endEvent) {
+			animator.clipLength = length;
+			animator.endEvent = endEvent;
+		}
+
 		// Placeholder sound with a length in seconds.
 		public static AudioClip BlankClip(string name, float length) { return new AudioClip(name, length); }
 	}

@@ -10,6 +10,7 @@ namespace UnityEngine {
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
+		static readonly List<(GameObject go, string method, float at)> pendingMessages = new List<(GameObject, string, float)>();
 		internal static string pendingLevel;
 		internal static float time, fixedTime;
 		internal static int frame;
@@ -19,6 +20,7 @@ namespace UnityEngine {
 		internal static void Clear() {
 			objects.Clear();
 			pendingDestroys.Clear();
+			pendingMessages.Clear();
 			pendingLevel = null;
 			Coroutines.Clear();
 		}
@@ -36,6 +38,11 @@ namespace UnityEngine {
 			c.awoken = true;
 			if(c is MonoBehaviour)
 				Messages.Call(c, "Awake");
+		}
+
+		// An animation event: the message is sent when the clip ends, if its object is still active.
+		internal static void ScheduleMessage(GameObject go, string method, float delay) {
+			pendingMessages.Add((go, method, time + delay));
 		}
 
 		internal static void ScheduleDestroy(Object obj, float delay) {
@@ -91,6 +98,13 @@ namespace UnityEngine {
 		}
 
 		static void EndOfFrame() {
+			for(int i = 0; i < pendingMessages.Count; i++)
+				if(pendingMessages[i].at <= time + 1e-5f) {
+					var (go, method, _) = pendingMessages[i];
+					pendingMessages.RemoveAt(i--);
+					if(go != null && go.activeInHierarchy)
+						go.SendMessage(method);
+				}
 			List<Object> due = new List<Object>();
 			for(int i = 0; i < pendingDestroys.Count; i++)
 				if(pendingDestroys[i].Value <= time + 1e-5f) {
