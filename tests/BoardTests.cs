@@ -1,6 +1,4 @@
-using System;
 using System.Globalization;
-using System.IO;
 using BlastBall;
 using UnityEngine;
 using Xunit;
@@ -14,10 +12,9 @@ public class BoardTests {
 
 	// A returning player (English, the tutorials done) starts a classic game from the menus.
 	static void StartClassicGame() {
-		string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-		File.WriteAllText(prefs, "i\tLanguage\t0\ni\ttut0\t1\ni\ttut1\t1\ni\ttut2\t1\ni\ttut3\t1\ni\ttut4\t1\ni\ttut5\t1\ni\ttut6\t1\n");
-		Play.Start(prefs);
-		Play.Do("wait 8", "tap ClaimBonus", "wait 3", "tap Play", "wait 5", "tap BoostPlay", "wait 2", "tap OK", "wait 6");
+		Play.Start(Play.Prefs());
+		Play.ToMainMenu();
+		Play.StartGame();
 		Assert.Equal(TableScript.TablePhase.OrbPick, TableScript.Default.Phase);
 	}
 

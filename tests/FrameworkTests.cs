@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +13,7 @@ public class FrameworkTests {
 	// An empty world on a fresh PlayerPrefs file, with the main camera, the ObjectController and
 	// the touch controller as a scene holds them.
 	static void World() {
-		Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
-		EngineHost.Reset();
+		Play.EmptyWorld();
 		Camera camera = Kit.Object("Main Camera", null, 0f, 0f).AddComponent<Camera>();
 		camera.orthographicSize = 8f;
 		camera.transform.position = new Vector3(0f, 0f, -10f);

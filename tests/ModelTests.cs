@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using BlastBall;
 using UnityEngine;
 using Xunit;
@@ -20,8 +19,7 @@ public class ModelTests {
 	}
 
 	static GameSession Classic() {
-		Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
-		EngineHost.Reset();
+		Play.EmptyWorld();
 		GameSession game = new GameSession();
 		game.Reset(GameMode.Classic, new int[] { -1, -1, -1, -1, -1, -1 }, null);
 		return game;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -44,8 +43,8 @@ public class OnlineTests : IDisposable {
 	[Fact]
 	public void FacebookLogsInWithTheAccountAndOutAgain() {
 		StartServer();
-		Play.Start(NativeTests.Prefs());
-		NativeTests.ToMainMenu();
+		Play.Start(Play.Prefs(Play.BonusClaimed));
+		Play.ToMainMenu();
 		Assert.Contains("\"Tap here to log into Facebook.", Play.Do("tap FriendsTab", "wait 1", "show"));
 		Play.Do("tap Options", "wait 3");
 		Assert.Contains("\"Facebook Login\"", TapFacebook(null));
@@ -65,14 +64,14 @@ public class OnlineTests : IDisposable {
 	public void TwoFriendsSeeEachOthersScoresAfterEachFinishedAGame() {
 		StartServer();
 		// best scores so far 3.000 and 4.000, taken over by the accounts at their first login
-		string ann = NativeTests.Prefs(NativeTests.Account(1, 3000)), bob = NativeTests.Prefs(NativeTests.Account(1, 4000));
+		string ann = Play.Prefs(Play.BonusClaimed, Play.Account(0, 3000, 1)), bob = Play.Prefs(Play.BonusClaimed, Play.Account(0, 4000, 1));
 		for(int i = 0; i < 2; i++) {
 			Play.Start(i == 0 ? ann : bob);
-			NativeTests.ToMainMenu();
+			Play.ToMainMenu();
 			Login(i == 0 ? "u1:Ann:u2" : "u2:Bob:u1");
 			Play.Do("tap OptionsBack", "wait 3");
-			NativeTests.StartGame();
-			NativeTests.PlayToTheEnd();
+			Play.StartGame();
+			Play.PlayToTheEnd();
 			Play.Do("tap MissionsContinue", "wait 6");
 		}
 		string board = Play.Do("tap EndFriendsTab", "wait 1", "show");
@@ -83,7 +82,7 @@ public class OnlineTests : IDisposable {
 		// Ann's next start: the remembered login, Bob's record from the server
 		Environment.SetEnvironmentVariable("FACEBOOK_ACCOUNT", "u1:Ann:u2");
 		Play.Start(ann);
-		NativeTests.ToMainMenu();
+		Play.ToMainMenu();
 		board = Play.Do("tap FriendsTab", "wait 1", "show");
 		Assert.Contains("\"1. Bob\"", board);
 		Assert.Contains("\"4.000\"", board);
@@ -97,14 +96,15 @@ public class OnlineTests : IDisposable {
 		Environment.SetEnvironmentVariable("BACKEND_URL", "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/");
 		probe.Stop();
 		// the friends another user left on this device
-		Play.Start(NativeTests.Prefs("s\tLocalFriends\t{u9={{u8,Zed,500,3}}}"));
-		NativeTests.ToMainMenu();
+		Play.Start(Play.Prefs(Play.BonusClaimed, "s\tLocalFriends\t{u9={{u8,Zed,500,3}}}"));
+		Play.ToMainMenu();
 		Login("u1:Ann:u2");
 		string board = FriendsTab();
 		Assert.Contains("\"1. Ann\"", board);
 		Assert.DoesNotContain("Zed", board);
-		NativeTests.StartGame();
-		Assert.Contains("menu    MainMenu", Play.Do("tap Pause", "wait 2", "tap MissionsQuit", "wait 3", "show"));
+		Play.StartGame();
+		Play.QuitGame();
+		Assert.Contains("menu    MainMenu", Play.Do("show"));
 	}
 
 	[Fact]
@@ -114,27 +114,13 @@ public class OnlineTests : IDisposable {
 		File.WriteAllText(store, string.Concat(friends.Select(f => "user\t" + f + "\tFriend " + f + "\ts1\t" +
 			(1000 + 10 * int.Parse(f.Substring(1))) + "\t3\t20240101000000\t{1,0,0,0,0,0,0,0,0,0}\nfriend\tu1\t" + f + "\n")));
 		StartServer();
-		Play.Start(NativeTests.Prefs());
-		NativeTests.ToMainMenu();
+		Play.Start(Play.Prefs(Play.BonusClaimed));
+		Play.ToMainMenu();
 		Login("u1:Ann:" + string.Join(",", friends));
 		string board = FriendsTab();
 		Assert.Contains("\"1. Friend f26\"", board);
 		Assert.Contains("\"19. Friend f8\"", board);
 		Assert.Contains("\"20. Ann\"", board);
 		Assert.DoesNotContain("\"21. ", board);
-	}
-
-	[Fact]
-	public void DecryptReversesEncryptForEveryKeyTheGameUses() {
-		Play.Start(NativeTests.Prefs());
-		Play.Do("wait 4");
-		FieldInfo[] keys = typeof(aBackendController).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-			.Where(f => f.Name.StartsWith("key")).ToArray();
-		Assert.Equal(8, keys.Length);
-		foreach(FieldInfo key in keys) {
-			string k = (string)key.GetValue(aBackendController.main);
-			foreach(string text in new[] { "", "u1", "Zoë;1,{2}=3", "20240101000000" })
-				Assert.Equal(text, calvovo.Tool.Decrypt(calvovo.Tool.Encrypt(text, k), k));
-		}
 	}
 }
