@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 // Starts the game: an empty world, the scene builders registered, the "intro" scene loaded.
@@ -7,9 +6,6 @@ public static class Game {
 		EngineHost.Reset();
 		AndroidPlugin.Install(answer => Commands.AlertAnswer = answer);
 		Scenes.RegisterAll();
-		if(EngineHost.HasScene("intro"))
-			EngineHost.LoadScene("intro");
-		else
-			Console.WriteLine("No \"intro\" scene is registered: the world is empty.");
+		EngineHost.LoadScene("intro");
 	}
 }

@@ -35,11 +35,6 @@ public class OrbPointerScript : MonoBehaviour
 		// A sequence already running blocks a new one until Stop.
 		if(shouldFade) return;
 		
-		if(target < 0 || target >= targets.GetLength(0)) {
-			// incorrect index
-			return;
-		}
-		
 		Vector3 position = TableScript.GetOrbPos(targets[target, 0], targets[target, 1]);
 		transform.position = new Vector3(position.x, position.y, pointerDepth);
 		

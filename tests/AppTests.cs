@@ -129,7 +129,7 @@ public class AppTests {
 		int[] values = list.Select(e => int.Parse(e.Split(';')[1])).ToArray();
 		Assert.Equal(20, list.Length);
 		Assert.Equal(values.OrderByDescending(v => v).ToArray(), values);
-		if(score * 10 > 1000)
-			Assert.Contains("Local Player;" + score * 10, list);
+		Assert.True(score * 10 > 1000);
+		Assert.Contains("Local Player;" + score * 10, list);
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 using calvovo.UI;
 
 /// <summary>
-/// The scene parts of the app's panels (MissionScroll, DailyBonusMenuScript, MenuBubbles,
-/// MissionTreeScript), as the Unity editor's scene held them; AppScene places them.
+/// The scene parts of the app's panels (MissionScroll, DailyBonusMenuScript, MenuBubbles), as
+/// the Unity editor's scene held them; AppScene places them.
 /// </summary>
 public static class AppPanels {
 	// the ten boosts by id, as their sprites are named
@@ -36,11 +36,11 @@ public static class AppPanels {
 			scroll.progressLabels[i] = Kit.Text("Mission" + (i + 1) + "Progress", panel, 0.4f, y - 0.7f, "");
 		}
 
-		scroll.quitButton = Kit.Button("MissionsQuit", panel, -2.4f, -5.3f, 26, buttonDelegate, null, 3.4f, 1.2f, "button_quit_game");
+		scroll.quitButton = Kit.Button("MissionsQuit", panel, -2.4f, -5.3f, 26, buttonDelegate, 3.4f, 1.2f, "button_quit_game");
 		scroll.quitLabel = Kit.Text("MissionsQuitLabel", scroll.quitButton.gameObject, 0f, 0f, "");
-		scroll.backButton = Kit.Button("MissionsBack", panel, 2.4f, -5.3f, 27, buttonDelegate, null, 3.4f, 1.2f, "button_back");
+		scroll.backButton = Kit.Button("MissionsBack", panel, 2.4f, -5.3f, 27, buttonDelegate, 3.4f, 1.2f, "button_back");
 		scroll.backLabel = Kit.Text("MissionsBackLabel", scroll.backButton.gameObject, 0f, 0f, "");
-		scroll.continueButton = Kit.Button("MissionsContinue", panel, 0f, -5.3f, 28, buttonDelegate, null, 3.4f, 1.2f, "button_continue");
+		scroll.continueButton = Kit.Button("MissionsContinue", panel, 0f, -5.3f, 28, buttonDelegate, 3.4f, 1.2f, "button_continue");
 		scroll.continueLabel = Kit.Text("MissionsContinueLabel", scroll.continueButton.gameObject, 0f, 0f, "");
 		panel.SetActive(false);
 		return scroll;
@@ -58,7 +58,7 @@ public static class AppPanels {
 			bonus.boostSprites[i] = EngineHost.BlankSprite("boost_" + boostArt[i], 1.8f, 1.8f);
 		bonus.boostIcon = Kit.Sprite(Kit.Object("BonusBoost", go, 0f, 0.6f), "boost_" + boostArt[0], 1.8f, 1.8f);
 		bonus.boostLabel = Kit.Text("BonusBoostName", go, 0f, -1.2f, "");
-		bonus.claimButton = Kit.Button("ClaimBonus", go, 0f, -4f, 1, bonus, null, 3.4f, 1.2f, "button_claim");
+		bonus.claimButton = Kit.Button("ClaimBonus", go, 0f, -4f, 1, bonus, 3.4f, 1.2f, "button_claim");
 		bonus.claimLabel = Kit.Text("ClaimBonusLabel", bonus.claimButton.gameObject, 0f, 0f, "");
 		go.SetActive(false);
 		return bonus;
@@ -77,18 +77,6 @@ public static class AppPanels {
 			bubbles.bubbles[i] = bubble.transform;
 		}
 		return bubbles;
-	}
-
-	// The mission tiers of the mission overlays (overlay.missionTree): five tier icons and the
-	// share of the current tier. No job shows those overlays.
-	public static MissionTreeScript MissionTree(GameObject parent) {
-		GameObject go = Kit.Object("MissionTree", parent, 0f, -2f);
-		MissionTreeScript tree = go.AddComponent<MissionTreeScript>();
-		tree.tierIcons = new SpriteRenderer[5];
-		for(int i = 0; i < 5; i++)
-			tree.tierIcons[i] = Kit.Sprite(Kit.Object("TreeTier" + (i + 1), go, (i - 2) * 1.8f, 0f), "tier_" + (i + 1) + "_icon", 1.4f, 1.4f);
-		tree.tierStatus = Kit.Text("TreeTierPercent", go, 0f, 1f, "");
-		return tree;
 	}
 
 	static void SetZ(GameObject go, float z) {

@@ -78,8 +78,8 @@ public static class AppScene {
 		TutorialOverlayScript help = helpRoot.AddComponent<TutorialOverlayScript>();
 
 		app.mainScrollList = ScoreList("", app.menus[2].gameObject, app);
-		Kit.Button("Play", app.menus[2].gameObject, 0f, -5.2f, 3, app, null, 3.4f, 1.4f);
-		Kit.Button("Options", app.menus[2].gameObject, 0f, -6.9f, 4, app, null, 3.4f, 1f);
+		Kit.Button("Play", app.menus[2].gameObject, 0f, -5.2f, 3, app, 3.4f, 1.4f);
+		Kit.Button("Options", app.menus[2].gameObject, 0f, -6.9f, 4, app, 3.4f, 1f);
 
 		GameObject options = app.menus[3].gameObject;
 		Lang(Labelled("Language", options, 0f, 4f, 6, app, "Language", 5f, 1.2f), LanguageScript.StringType.ButtonLabels, 7);
@@ -103,14 +103,14 @@ public static class AppScene {
 		GameObject end = app.menus[8].gameObject;
 		ClassicEndScript endScript = EndScreen(end, objectCtrl);
 		app.endScrollList = endScript.scrollList = ScoreList("End", end, app);
-		Kit.Button("EndMain", end, -3f, -6.9f, 15, app, null, 3.4f, 1.2f, "button_main_menu");
-		Kit.Button("EndPlay", end, 3f, -6.9f, 16, app, null, 3.4f, 1.2f, "button_play");
-		aButton2 endInfo = Kit.Button("EndInfo", end, -4.6f, 7.3f, 3, help, null, 0.8f, 0.8f, "button_info");
+		Kit.Button("EndMain", end, -3f, -6.9f, 15, app, 3.4f, 1.2f, "button_main_menu");
+		Kit.Button("EndPlay", end, 3f, -6.9f, 16, app, 3.4f, 1.2f, "button_play");
+		aButton2 endInfo = Kit.Button("EndInfo", end, -4.6f, 7.3f, 3, help, 0.8f, 0.8f, "button_info");
 
 		app.facebookLoginText = new TextMesh[] { app.mainScrollList.fbLoginButton, app.endScrollList.fbLoginButton };
 		app.gameCenterLoginText = new TextMesh[] { app.mainScrollList.gcLoginButton, app.endScrollList.gcLoginButton };
 
-		TableScript table = Table(app, endScript, help);
+		TableScript table = Table(endScript, help);
 		app.tableCtrl = table;
 
 		OverlayScript overlay = Overlay();
@@ -196,7 +196,7 @@ public static class AppScene {
 	// A button with a label; gives the label.
 	static TextMesh Labelled(string name, GameObject parent, float x, float y, int index, Component buttonDelegate,
 		string label, float width = 2.4f, float height = 1f, string sprite = null) {
-		return Kit.Label(Kit.Button(name, parent, x, y, index, buttonDelegate, null, width, height,
+		return Kit.Label(Kit.Button(name, parent, x, y, index, buttonDelegate, width, height,
 			sprite ?? "button_" + label.ToLower().Replace(' ', '_')), label);
 	}
 
@@ -304,7 +304,7 @@ public static class AppScene {
 		string[] tabArt = { "tab_facebook_friends", "tab_google_play", "tab_local" };
 		list.leaderboardButtons = new aButton2[3];
 		for(int i = 0; i < 3; i++) {
-			aButton2 tab = Kit.Button(prefix + tabs[i], menu, (i - 1) * 3.2f, top + 0.5f, i + 1, list, null, 3f, 0.9f, tabArt[i]);
+			aButton2 tab = Kit.Button(prefix + tabs[i], menu, (i - 1) * 3.2f, top + 0.5f, i + 1, list, 3f, 0.9f, tabArt[i]);
 			SetZ(tab, -0.5f);
 			tab.buttonStyle = aButton2.Style.StateButton;
 			tab.info = 2;
@@ -318,7 +318,7 @@ public static class AppScene {
 
 	// A text that is its own button (index 20 or 21), shown over the list while logged out.
 	static TextMesh LoginText(string name, GameObject scrollCamera, int index, AppController app, int text) {
-		aButton2 button = Kit.Button(name, scrollCamera, 0f, 0f, index, app, null, 9f, 3f, "login_text_area");
+		aButton2 button = Kit.Button(name, scrollCamera, 0f, 0f, index, app, 9f, 3f, "login_text_area");
 		SetZ(button, 9.5f);
 		TextMesh label = Lang(button.gameObject.AddComponent<TextMesh>(), LanguageScript.StringType.ButtonLabels, text);
 		button.gameObject.SetActive(false);
@@ -334,7 +334,7 @@ public static class AppScene {
 		boostMenu.boostSelection = new BoostSelection2[10];
 		for(int i = 0; i < 10; i++) {
 			float x = (i % 5 - 2) * 2.1f, y = i < 5 ? 3.6f : 1.4f;
-			boostMenu.boosts[i] = Kit.Button("Boost" + (i + 1), boostsObject, x, y, i + 1, boostMenu, null, 1.8f, 1.8f,
+			boostMenu.boosts[i] = Kit.Button("Boost" + (i + 1), boostsObject, x, y, i + 1, boostMenu, 1.8f, 1.8f,
 				"boost_" + boostArt[i]);
 			GameObject marker = Kit.Object("BoostSelected" + (i + 1), boostsObject, x, y);
 			SetZ(marker, -0.2f);
@@ -356,10 +356,10 @@ public static class AppScene {
 		boostCtrl.boostDescriptionLabel = Kit.Text("BoostDescription", text, 0f, -1.5f, "");
 		boostCtrl.missionFillup = MissionDots("BoostMissionDots", menu, 0f, 6f);
 
-		aButton2 info = Kit.Button("BoostInfo", menu, -4.6f, 7.3f, 1, help, null, 0.8f, 0.8f, "button_info");
+		aButton2 info = Kit.Button("BoostInfo", menu, -4.6f, 7.3f, 1, help, 0.8f, 0.8f, "button_info");
 		Lang(Labelled("BoostBack", menu, -3.4f, -6.9f, 17, app, "Back", 2.8f, 1.2f), LanguageScript.StringType.ButtonLabels, 3);
-		Kit.Button("Missions", menu, 0f, -6.9f, 19, app, null, 2.8f, 1.2f, "button_missions");
-		Kit.Button("BoostPlay", menu, 3.4f, -6.9f, 18, app, null, 2.8f, 1.2f, "button_play");
+		Kit.Button("Missions", menu, 0f, -6.9f, 19, app, 2.8f, 1.2f, "button_missions");
+		Kit.Button("BoostPlay", menu, 3.4f, -6.9f, 18, app, 2.8f, 1.2f, "button_play");
 		return info;
 	}
 
@@ -392,7 +392,7 @@ public static class AppScene {
 		return score;
 	}
 
-	static TableScript Table(AppController app, ClassicEndScript endScript, TutorialOverlayScript help) {
+	static TableScript Table(ClassicEndScript endScript, TutorialOverlayScript help) {
 		GameObject go = Root("Table");
 		TableScript table = go.AddComponent<TableScript>();
 		table.endScript = endScript;
@@ -402,9 +402,9 @@ public static class AppScene {
 		// the HUD: identity transform at the origin (the next ball is placed in it by world position)
 		GameObject hud = Kit.Object("Hud", go, 0f, 0f);
 		table.interfaces = new aMenu[] { hud.AddComponent<aMenu>() };
-		table.pauseButton = Kit.Button("Pause", hud, -4.6f, 7.3f, 7, table, null, 0.9f, 0.9f, "button_pause");
-		table.quitButton = Kit.Button("Quit", hud, -4.6f, 7.3f, 8, table, null, 0.9f, 0.9f, "button_quit");
-		table.infoButton = Kit.Button("GameInfo", hud, 4.6f, 7.3f, 2, help, null, 0.8f, 0.8f, "button_info");
+		table.pauseButton = Kit.Button("Pause", hud, -4.6f, 7.3f, 7, table, 0.9f, 0.9f, "button_pause");
+		table.quitButton = Kit.Button("Quit", hud, -4.6f, 7.3f, 8, table, 0.9f, 0.9f, "button_quit");
+		table.infoButton = Kit.Button("GameInfo", hud, 4.6f, 7.3f, 2, help, 0.8f, 0.8f, "button_info");
 
 		TextMesh score = Kit.Text("Score", hud, 0f, 7.2f, "");
 		table.scoreLabel = score;
@@ -431,7 +431,7 @@ public static class AppScene {
 		table.boostCounters = new aSpritePack[6];
 		for(int i = 0; i < 6; i++) {
 			float x = i < 3 ? -4.6f + i * 1.15f : 2.3f + (i - 3) * 1.15f;
-			aButton2 button = Kit.Button("Slot" + (i + 1), hud, x, -6.9f, i + 1, table, null, 1f, 1f, "boost_slot");
+			aButton2 button = Kit.Button("Slot" + (i + 1), hud, x, -6.9f, i + 1, table, 1f, 1f, "boost_slot");
 			BoardBoostScript boost = button.gameObject.AddComponent<BoardBoostScript>();
 			boost.button = button;
 			boost.buttonSprites = new Sprite[10];
@@ -512,9 +512,9 @@ public static class AppScene {
 
 		overlay.titleLabel = Kit.Text("OverlayTitle", go, 0f, 5f, "");
 		overlay.messageLabel = Kit.Text("OverlayMessage", go, 0f, 1.5f, "");
-		overlay.okButton = Kit.Button("OK", go, 2f, -6f, 1, overlay, null, 3f, 1.2f, "button_ok");
+		overlay.okButton = Kit.Button("OK", go, 2f, -6f, 1, overlay, 3f, 1.2f, "button_ok");
 		overlay.okButtonLabel = Kit.Label(overlay.okButton, "OK");
-		overlay.cancelButton = Kit.Button("Cancel", go, -2f, -6f, 2, overlay, null, 3f, 1.2f, "button_cancel");
+		overlay.cancelButton = Kit.Button("Cancel", go, -2f, -6f, 2, overlay, 3f, 1.2f, "button_cancel");
 		overlay.cancelButtonLabel = Kit.Label(overlay.cancelButton, "No");
 		SetZ(overlay.okButton, -0.1f);
 		SetZ(overlay.cancelButton, -0.1f);
@@ -544,7 +544,7 @@ public static class AppScene {
 				LanguageScript.languageNames[i], 4.5f, 1.2f, "button_language");
 		menu.selectedFont = new Font { name = "selected_font" };
 		menu.unselectedFont = new Font { name = "unselected_font" };
-		menu.okButton = Kit.Button("LanguageOK", go, 0f, -5f, 0, menu, null, 3f, 1.2f, "button_ok");
+		menu.okButton = Kit.Button("LanguageOK", go, 0f, -5f, 0, menu, 3f, 1.2f, "button_ok");
 		Lang(Kit.Label(menu.okButton, "OK"), LanguageScript.StringType.ButtonLabels, 0);
 		overlay.languageMenu = menu;
 		return go;
@@ -567,7 +567,7 @@ public static class AppScene {
 		TutorialInfoScript info = go.AddComponent<TutorialInfoScript>();
 		Kit.Sprite(go, "info_panel", 10f, 6f);
 		info.message = Kit.Text("InfoMessage", go, 0f, 1f, "");
-		aButton2 next = Kit.Button("InfoContinue", go, 0f, -2.2f, 9, table, null, 3f, 1.2f, "button_continue");
+		aButton2 next = Kit.Button("InfoContinue", go, 0f, -2.2f, 9, table, 3f, 1.2f, "button_continue");
 		SetZ(next, -0.1f);
 		Lang(Kit.Label(next, "Continue"), LanguageScript.StringType.ButtonLabels, 2);
 		return info;
@@ -575,7 +575,7 @@ public static class AppScene {
 
 	// The (i) pages: 1 the boost menu, 2 the game, 3 the end screen, each text beside what it tells.
 	static void HelpPages(GameObject go, TutorialOverlayScript help) {
-		help.overlayBackground = Kit.Button("HelpBackground", go, 0f, 0f, 0, help, null, 10.7f, 16f, "help_backdrop");
+		help.overlayBackground = Kit.Button("HelpBackground", go, 0f, 0f, 0, help, 10.7f, 16f, "help_backdrop");
 		SetZ(help.overlayBackground, -6f);
 
 		float[][] places = {

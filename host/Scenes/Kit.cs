@@ -28,13 +28,13 @@ public static class Kit {
 		return mesh;
 	}
 
-	// An aButton2 on layer 18 with a sprite per state (sprite, or button_<label or name>), a
-	// collider of the sprite's size, colour scheme 0, and a label child when label is given.
+	// An aButton2 on layer 18 with a sprite per state (sprite, or button_<name>), a collider of the
+	// sprite's size and colour scheme 0.
 	public static aButton2 Button(string name, GameObject parent, float x, float y, int index, Component buttonDelegate,
-		string label = null, float width = 2.4f, float height = 1f, string sprite = null) {
+		float width = 2.4f, float height = 1f, string sprite = null) {
 		GameObject go = Object(name, parent, x, y);
 		go.layer = ButtonLayer;
-		string art = sprite ?? "button_" + (label ?? name).ToLower().Replace(' ', '_');
+		string art = sprite ?? "button_" + name.ToLower().Replace(' ', '_');
 		SpriteRenderer renderer = Sprite(go, art, width, height);
 		aButton2 button = go.AddComponent<aButton2>();
 		button.stateSprites = new UnityEngine.Sprite[] {
@@ -49,8 +49,6 @@ public static class Kit {
 		if(buttonDelegate != null)
 			button.delegateObject = buttonDelegate.gameObject;
 		go.AddComponent<BoxCollider>().size = new Vector3(width, height, 1f);
-		if(label != null)
-			Label(button, label);
 		return button;
 	}
 

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace calvovo
 {
 	public class Tool

@@ -39,7 +39,6 @@ public static class AndroidPlugin {
 			case "ReportProgress":		ReportProgress((string)args[0], (int)args[1]);	break;
 			case "ShowAchievements":	ShowAchievements();	break;
 			case "ShowAlert":			ShowAlert((string)args[0], (string)args[1], (string)args[2], (string)args[3]);	break;
-			default:					Debug.Log("AndroidPlugin: no method " + method);	break;
 		}
 		return null;
 	}

@@ -12,7 +12,6 @@ namespace Facebook
 		static string userName;
 		static string[] friendIds = new string[0];
 
-		public static bool IsInitialized { get { return isInitialized; } }
 		public static bool IsLoggedIn { get { return userId != null; } }
 		public static string UserId { get { return userId; } }
 		public static string UserName { get { return userName; } }

@@ -19,9 +19,9 @@ namespace UnityEngine {
 		AudioClip ownClip;
 
 		public float volume { get { return ownVolume; } set { ownVolume = value < 0f ? 0f : value > 1f ? 1f : value; } }
-		public float pitch { get { return ownPitch; } set { ownPitch = value; } }
-		public bool loop { get { return ownLoop; } set { ownLoop = value; } }
-		public AudioClip clip { get { return ownClip; } set { ownClip = value; } }
+		public float pitch { set { ownPitch = value; } }
+		public bool loop { set { ownLoop = value; } }
+		public AudioClip clip { set { ownClip = value; } }
 
 		// A clip that does not loop stops playing once its length has gone by.
 		public bool isPlaying {

@@ -18,7 +18,7 @@ namespace UnityEngine {
 				all.RemoveAll(c => c.destroyed);
 				Camera first = null;
 				foreach(Camera c in all)
-					if(c.gameObject != null && c.gameObject.activeInHierarchy) {
+					if(c.gameObject.activeInHierarchy) {
 						if(c.gameObject.name == "Main Camera")
 							return c;
 						if(first == null)
@@ -29,7 +29,7 @@ namespace UnityEngine {
 		}
 
 		public float orthographicSize { get { return size; } set { size = value; } }
-		public Rect rect { get { return viewport; } set { viewport = value; } }
+		public Rect rect { set { viewport = value; } }
 
 		float Aspect { get { return Screen.width * viewport.width / (Screen.height * viewport.height); } }
 

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	internal static class Cloner {
-		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
 
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation) {
 			if((object)original == null)
@@ -17,8 +17,6 @@ namespace UnityEngine {
 			Component sourceComponent = original as Component;
 			if((object)sourceComponent != null)
 				source = sourceComponent.gameObject;
-			if((object)source == null)
-				throw new ArgumentException("Instantiate of " + original.GetType().Name + " is not supported by the stand-in.");
 
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = CreateTree(source, null, map);
@@ -76,34 +74,19 @@ namespace UnityEngine {
 			return go;
 		}
 
+		// Unity serializes public instance fields (no script has [SerializeField] or [NonSerialized]).
 		static void CopyFields(object from, object to, Type type, Dictionary<Object, Object> map) {
 			for(Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 				foreach(FieldInfo f in t.GetFields(Flags)) {
-					if(!Serialized(f))
-						continue;
 					object value;
-					if(TryCopy(f.GetValue(from), f.FieldType, map, out value))
+					if(!f.IsInitOnly && TryCopy(f.GetValue(from), map, out value))
 						f.SetValue(to, value);
 				}
 		}
 
-		// Unity serializes public fields and [SerializeField] ones, not static, const or [NonSerialized].
-		static bool Serialized(FieldInfo f) {
-			if(f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized)
-				return false;
-			return f.IsPublic || f.GetCustomAttributes(false).Length > 0 && HasSerializeField(f);
-		}
-
-		static bool HasSerializeField(FieldInfo f) {
-			foreach(object a in f.GetCustomAttributes(false))
-				if(a.GetType().Name == "SerializeField")
-					return true;
-			return false;
-		}
-
 		// Values Unity would serialize: engine objects (remapped into the clone), primitives, strings,
 		// enums, structs, arrays and lists of those, [Serializable] plain classes. Others are not copied.
-		static bool TryCopy(object value, Type type, Dictionary<Object, Object> map, out object result) {
+		static bool TryCopy(object value, Dictionary<Object, Object> map, out object result) {
 			result = value;
 			if(value == null)
 				return true;
@@ -115,14 +98,14 @@ namespace UnityEngine {
 				return true;
 			}
 			Type vt = value.GetType();
-			if(vt.IsPrimitive || vt.IsEnum || value is string || vt.IsValueType)
+			if(value is string || vt.IsValueType)
 				return true;
 			if(vt.IsArray) {
 				Array source = (Array)value;
 				Array copy = Array.CreateInstance(vt.GetElementType(), source.Length);
 				for(int i = 0; i < source.Length; i++) {
 					object element;
-					if(TryCopy(source.GetValue(i), vt.GetElementType(), map, out element))
+					if(TryCopy(source.GetValue(i), map, out element))
 						copy.SetValue(element, i);
 				}
 				result = copy;
@@ -131,10 +114,9 @@ namespace UnityEngine {
 			if(vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>)) {
 				IList source = (IList)value;
 				IList copy = (IList)Activator.CreateInstance(vt);
-				Type et = vt.GetGenericArguments()[0];
 				foreach(object item in source) {
 					object element;
-					copy.Add(TryCopy(item, et, map, out element) ? element : null);
+					copy.Add(TryCopy(item, map, out element) ? element : null);
 				}
 				result = copy;
 				return true;

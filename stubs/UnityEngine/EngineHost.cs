@@ -19,12 +19,10 @@ namespace UnityEngine {
 
 		// LayerMask.NameToLayer's table.
 		public static readonly Dictionary<string, int> Layers = new Dictionary<string, int> {
-			{ "Default", 0 }, { "Ignore Raycast", 2 }, { "Buttons", 8 }, { "ScrollBars", 9 }, { "Interface", 18 }
+			{ "Buttons", 8 }, { "ScrollBars", 9 }
 		};
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		// Destroys every object (OnDestroy runs), then runs that scene's builder.
 		public static void LoadScene(string name) {
@@ -62,12 +60,6 @@ namespace UnityEngine {
 			return list;
 		}
 
-		// Screen size in pixels (default 640 x 960).
-		public static void SetScreenSize(int width, int height) {
-			Screen.screenWidth = width;
-			Screen.screenHeight = height;
-		}
-
 		// Empty world (no OnDestroy), time 0, input cleared, PlayerPrefs reloaded from the GAME_PREFS
 		// file (default playerprefs.txt), Random reseeded from GAME_SEED (default 1).
 		public static void Reset() {
@@ -81,7 +73,6 @@ namespace UnityEngine {
 			World.time = World.fixedTime = 0f;
 			World.frame = 0;
 			Time.deltaTime = 0f;
-			Time.time = 0f;
 			Input.Clear();
 			string prefs = Environment.GetEnvironmentVariable("GAME_PREFS");
 			PlayerPrefs.Load(string.IsNullOrEmpty(prefs) ? "playerprefs.txt" : prefs);

@@ -59,17 +59,10 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutines.Start(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Coroutines.Start(this, routine); }
 	}
 
-	public class YieldInstruction {
-	}
-
-	public sealed class Coroutine : YieldInstruction {
-		internal bool done;
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }

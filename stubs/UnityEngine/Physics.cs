@@ -12,18 +12,17 @@ namespace UnityEngine {
 
 	public sealed class BoxCollider : Collider {
 		Vector3 ownSize = Vector3.zero;
-		Vector3 center = Vector3.zero;
 
 		public Vector3 size { get { return ownSize; } set { ownSize = value; } }
 
-		internal override Bounds WorldBounds() { return Renderer.Around(transform, center, ownSize); }
+		internal override Bounds WorldBounds() { return Renderer.Around(transform, Vector3.zero, ownSize); }
 
 		// The ray in the box's own space, against the box (slabs); the distance in world units.
 		internal override bool Hit(Ray ray, out float distance) {
 			distance = 0f;
 			Vector3 o = transform.InverseTransformPoint(ray.origin);
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
-			Vector3 min = center - ownSize * 0.5f, max = center + ownSize * 0.5f;
+			Vector3 max = ownSize * 0.5f, min = max * -1f;
 			float tNear = float.MinValue, tFar = float.MaxValue;
 			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, mins = { min.x, min.y, min.z }, maxs = { max.x, max.y, max.z };
 			for(int i = 0; i < 3; i++) {
@@ -45,9 +44,7 @@ namespace UnityEngine {
 		}
 
 		internal override void CopyTo(Component clone) {
-			BoxCollider b = (BoxCollider)clone;
-			b.ownSize = ownSize;
-			b.center = center;
+			((BoxCollider)clone).ownSize = ownSize;
 		}
 	}
 
@@ -80,15 +77,12 @@ namespace UnityEngine {
 			}
 			if((object)nearest == null)
 				return false;
-			hitInfo = new RaycastHit(nearest, best);
+			hitInfo = new RaycastHit(nearest);
 			return true;
 		}
 	}
 
 	public struct LayerMask {
-		public static int NameToLayer(string layerName) {
-			int layer;
-			return EngineHost.Layers.TryGetValue(layerName, out layer) ? layer : -1;
-		}
+		public static int NameToLayer(string layerName) { return EngineHost.Layers[layerName]; }
 	}
 }

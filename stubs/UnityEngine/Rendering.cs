@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's renderers, text meshes, sprites, materials, textures and fonts.
-// Nothing is drawn: the values are kept because the scripts read them back.
+// Nothing is drawn: only the values the scripts read back are kept.
 // Written from the game's callers, not from Unity's source; only the members the scripts use.
 using System;
 
@@ -34,11 +34,6 @@ namespace UnityEngine {
 			}
 			return new Bounds((min + max) * 0.5f, max - min);
 		}
-
-		internal override void CopyTo(Component clone) {
-			if((object)ownMaterial != null)
-				((Renderer)clone).ownMaterial = ownMaterial.Copy();
-		}
 	}
 
 	public sealed class SpriteRenderer : Renderer {
@@ -56,7 +51,6 @@ namespace UnityEngine {
 		}
 
 		internal override void CopyTo(Component clone) {
-			base.CopyTo(clone);
 			SpriteRenderer r = (SpriteRenderer)clone;
 			r.ownSprite = ownSprite;
 			r.ownColor = ownColor;
@@ -82,7 +76,6 @@ namespace UnityEngine {
 	}
 
 	public enum TextAlignment {
-		Left = 0,
 		Center = 1
 	}
 
@@ -94,15 +87,13 @@ namespace UnityEngine {
 		float ownCharacterSize = 1f;
 		Color ownColor = Color.white;
 		TextAnchor ownAnchor = TextAnchor.UpperLeft;
-		TextAlignment ownAlignment = TextAlignment.Left;
-		Font ownFont;
 
 		public string text { get { return ownText; } set { ownText = value; } }
-		public float characterSize { get { return ownCharacterSize; } set { ownCharacterSize = value; } }
+		public float characterSize { set { ownCharacterSize = value; } }
 		public Color color { get { return ownColor; } set { ownColor = value; } }
-		public TextAnchor anchor { get { return ownAnchor; } set { ownAnchor = value; } }
-		public TextAlignment alignment { get { return ownAlignment; } set { ownAlignment = value; } }
-		public Font font { get { return ownFont; } set { ownFont = value; } }
+		public TextAnchor anchor { set { ownAnchor = value; } }
+		public TextAlignment alignment { set { } }
+		public Font font { set { } }
 
 		internal override void Attached() {
 			if(gameObject.GetComponent<Renderer>() == null)
@@ -130,24 +121,13 @@ namespace UnityEngine {
 			m.ownCharacterSize = ownCharacterSize;
 			m.ownColor = ownColor;
 			m.ownAnchor = ownAnchor;
-			m.ownAlignment = ownAlignment;
-			m.ownFont = ownFont;
 		}
 	}
 
 	public sealed class Material : Object {
-		Color ownColor = Color.white;
-
 		internal Material() { name = "Default-Material"; }
 
-		public Color color { get { return ownColor; } set { ownColor = value; } }
-
-		internal Material Copy() {
-			Material m = new Material();
-			m.name = name;
-			m.ownColor = ownColor;
-			return m;
-		}
+		public Color color { set { } }
 	}
 
 	public class Texture : Object {

@@ -6,18 +6,15 @@ namespace UnityEngine {
 	// Time advances only with the frame loop (EngineHost.Step), never with the wall clock.
 	public static class Time {
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
 	public static class Screen {
-		internal static int screenWidth = 640, screenHeight = 960;
-
-		public static int width { get { return screenWidth; } }
-		public static int height { get { return screenHeight; } }
+		public static int width { get { return 640; } }
+		public static int height { get { return 960; } }
 	}
 
 	public static class Application {
-		public static int targetFrameRate { get; set; }
+		public static int targetFrameRate { set { } }
 
 		// The level is replaced at the end of the frame by the scene the host built under that name.
 		public static void LoadLevel(string name) { World.pendingLevel = name; }

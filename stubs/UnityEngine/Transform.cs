@@ -38,8 +38,6 @@ namespace UnityEngine {
 		public Transform parent {
 			get { return parentTransform; }
 			set {
-				if(value == this)
-					return;
 				Vector3 worldPos = position;
 				Quaternion worldRot = rotation;
 				Vector3 worldScale = lossyScale;

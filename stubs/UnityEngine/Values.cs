@@ -161,7 +161,6 @@ namespace UnityEngine {
 		public Vector3 extents { get { return _extents; } }
 		public Vector3 size { get { return _extents * 2f; } }
 		public Vector3 min { get { return _center - _extents; } }
-		internal Vector3 max { get { return _center + _extents; } }
 
 		public static bool operator ==(Bounds a, Bounds b) { return a._center == b._center && a._extents == b._extents; }
 		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
@@ -177,9 +176,8 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		Collider _collider;
-		internal float distance;
 
-		internal RaycastHit(Collider collider, float distance) { _collider = collider; this.distance = distance; }
+		internal RaycastHit(Collider collider) { _collider = collider; }
 
 		public Collider collider { get { return _collider; } }
 	}

@@ -60,7 +60,6 @@ namespace UnityEngine {
 			return true;
 		}
 
-		public bool isDone { get { return done; } }
 		public string error { get { return ownError; } }
 		public string text { get { return ownText; } }
 		public Texture2D texture { get { return ownTexture; } }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's player loop: the objects in the scene, Awake/Start/FixedUpdate/
 // Update/LateUpdate, deferred Destroy and level loading. Internal; the host drives it through EngineHost.
 // Written from the game's callers, not from Unity's source.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -57,7 +56,6 @@ namespace UnityEngine {
 			frame++;
 			time += frameTime;
 			Time.deltaTime = frameTime;
-			Time.time = time;
 			Input.BeginFrame();
 
 			foreach(MonoBehaviour b in Live())
@@ -69,11 +67,9 @@ namespace UnityEngine {
 			while(fixedTime + FixedStep <= time + 1e-5f) {
 				fixedTime += FixedStep;
 				Time.deltaTime = FixedStep;
-				Time.time = fixedTime;
 				Run("FixedUpdate");
 			}
 			Time.deltaTime = frameTime;
-			Time.time = time;
 
 			Run("Update");
 			Coroutines.Tick();
@@ -137,17 +133,10 @@ namespace UnityEngine {
 				}
 				return;
 			}
-			Component component = obj as Component;
-			if(component is Transform) {
-				Debug.LogError("Can't destroy Transform component of '" + component.name + "'.");
-				return;
-			}
-			if(component != null) {
-				DestroyComponent(component);
-				component.owner.components.Remove(component);
-				return;
-			}
-			obj.destroyed = true;
+			// The scripts destroy GameObjects and components (never a Transform) only.
+			Component component = (Component)obj;
+			DestroyComponent(component);
+			component.owner.components.Remove(component);
 		}
 
 		static void DestroyComponent(Component c) {

@@ -149,17 +149,12 @@ public class iTween : MonoBehaviour {
 			from = tr.eulerAngles;
 			to = from;
 			if (args.ContainsKey("x")) to.x = from.x + DeltaAngle(from.x, F(args["x"]));
-			if (args.ContainsKey("y")) to.y = from.y + DeltaAngle(from.y, F(args["y"]));
 			if (args.ContainsKey("z")) to.z = from.z + DeltaAngle(from.z, F(args["z"]));
 			break;
 		case "rotateby":
-			// amounts are in whole turns, as in iTween (-0.25 is a quarter turn back)
-			Vector3 turns = args.ContainsKey("amount") ? (Vector3)args["amount"] : Vector3.zero;
-			if (args.ContainsKey("x")) turns.x = F(args["x"]);
-			if (args.ContainsKey("y")) turns.y = F(args["y"]);
-			if (args.ContainsKey("z")) turns.z = F(args["z"]);
+			// the amount (z, the only one given) is in whole turns, as in iTween (-0.25 is a quarter turn back)
 			from = tr.eulerAngles;
-			to = from + turns * 360f;
+			to = from + new Vector3(0f, 0f, F(args["z"]) * 360f);
 			break;
 		case "scaleto":
 			from = tr.localScale;
