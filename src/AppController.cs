@@ -214,6 +214,9 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 		
 		TutorialController.LoadTutorialInfo();
 		int languageInt = PlayerPrefs.GetInt(keyLanguage,-1);
+		if(languageInt >= 0 && languageInt < 4)	{
+			LanguageScript.Language = (LanguageScript.Languages)languageInt;
+		}
 		// Only stored languages 0 to 3 are accepted. Anything else, including the -1 default on
 		// first launch, shows the language picker before any tutorial or bonus.
 		if(languageInt < 0 || languageInt >= 4)	{
@@ -229,7 +232,6 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 			currentPhase = AppScene.None;
 			objectCtrl.CallBack(gameObject,"ShowBoostTutorial",0.1f);
 		}	else	{
-			LanguageScript.Language = (LanguageScript.Languages)languageInt;
 			OverlayScript.Default.ShowDailyBonus(ConsecutiveDays,false);
 		}
 
