@@ -8,16 +8,31 @@ public class AppTests {
 	[Fact]
 	public void TheLanguageChosenAtFirstStartIsKeptAndTheTextsSwitch() {
 		try {
-			Play.Start();
+			string prefs = Play.Start();
 			string picker = Play.Do("wait 8", "show");
 			Assert.Contains("\"Nederlands\"", picker);
 			string after = Play.Do("tap Nederlands", "wait 1", "tap LanguageOK", "wait 3", "show");
 			Assert.Equal(1, PlayerPrefs.GetInt("Language", -1));
 			// the tutorial's welcome, in Dutch
 			Assert.Contains("Welkom bij", after);
+			// a second start, the tutorial not done yet, takes the stored language
+			LanguageScript.Language = LanguageScript.Languages.English;
+			Play.Start(prefs);
+			Assert.Contains("Welkom bij", Play.Do("wait 5", "show"));
 		} finally {
 			// the language is static, as on the phone: the next tests in this process start in English
 			LanguageScript.Language = LanguageScript.Languages.English;
+		}
+	}
+
+	[Fact]
+	public void AHelpPageOpensAgainAfterItWasClosed() {
+		Play.Start(Play.Prefs(Play.BonusClaimed));
+		Play.ToMainMenu();
+		Play.Do("tap Play", "wait 5");
+		for(int opening = 0; opening < 2; opening++) {
+			Assert.Contains("help_backdrop", Play.Do("tap BoostInfo", "wait 2", "show"));
+			Assert.DoesNotContain("help_backdrop", Play.Do("tap HelpBackground", "wait 2", "show"));
 		}
 	}
 
