@@ -22,7 +22,7 @@ public class ScoreScript : MonoBehaviour
 	
 	public void Reset (int score, bool showZero, String preText="", String postText="")
 	{
-		this.score = score;
+		this.score = target = score;
 		this.preText = preText;
 		this.postText = postText;
 		if(showZero || score != 0)

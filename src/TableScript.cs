@@ -756,7 +756,6 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                     ScoreBubble bubble = sb.GetComponent("ScoreBubble") as ScoreBubble;
                     bubble.Init(evt.Info);
                     bubble.Run();
-                    rowsMade++; // one score bubble a blasted row
                 }
                 break;
 
@@ -2004,7 +2003,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
 
         int finalScore = reward ? game.Score + (game.Score / 10) : game.Score;
 
-        endScript.SetScore(finalScore, ballsPlaced, rowsMade);
+        endScript.SetScore(finalScore, ballsPlaced, game.Rows);
         
         AppController.Default.FinishGame(finalScore);
         AppController.Default.EndGame(game.GetEndType(), firstGame);

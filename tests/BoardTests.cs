@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using BlastBall;
 using UnityEngine;
 using Xunit;
@@ -194,20 +195,21 @@ public class BoardTests {
 		Assert.Equal(TableScript.TablePhase.OrbPick, TableScript.Default.Phase);
 	}
 
+	// The second game places as many balls as the first: its count shows all the same.
 	[Fact]
-	public void TheEndScreenShowsTheRowsBlasted() {
+	public void TheEndScreenShowsTheBallsPlacedAndRowsBlastedOfEachGame() {
 		StartClassicGame();
-		for(int turn = 0; turn < 40 && !Game.IsOver; turn++)
-			PlayTurn();
-		Assert.True(Game.IsOver);
-		Play.Do("wait 5", "tap MissionsContinue", "wait 8");
-		Assert.True(Game.Rows > 0);
-		Assert.Equal(Game.Rows, TableScript.Default.rowsMade);
-		Assert.Contains("menu    EndMenu", Play.Do("show"));
-		TextMesh rows = null;
-		foreach(GameObject go in EngineHost.ActiveObjects())
-			if(go.name == "RowsBlasted")
-				rows = go.GetComponent<TextMesh>();
-		Assert.Equal(Game.Rows.ToString(), rows.text);
+		for(int round = 0; round < 2; round++) {
+			if(round > 0)
+				Play.Do("tap EndPlay", "wait 5", "tap BoostPlay", "wait 2", "tap OK", "wait 6");
+			for(int turn = 0; turn < 40 && !Game.IsOver; turn++)
+				PlayTurn();
+			Assert.True(Game.IsOver);
+			Play.Do("wait 5", "tap MissionsContinue", "wait 8");
+			Assert.True(Game.Rows > 0);
+			Assert.Contains("menu    EndMenu", Play.Do("show"));
+			Assert.Equal(Game.Rows.ToString(), EngineHost.ActiveObjects().First(go => go.name == "RowsBlasted").GetComponent<TextMesh>().text);
+			Assert.Equal("25", EngineHost.ActiveObjects().First(go => go.name == "BallsPlaced").GetComponent<TextMesh>().text);
+		}
 	}
 }
