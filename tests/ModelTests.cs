@@ -243,6 +243,15 @@ public class ModelTests {
 		Assert.Equal(".", Shown(game, slot.line, slot.column));
 		Assert.Equal(GameSession.Phase.PlaceOrb, game.phase);
 		Assert.Equal(ball, game.currentOrb.GetInfo());
+
+		// A row's multiplier goes back too, reported with no board origin.
+		game = Game(GameMode.ClassicTutorial1);
+		Assert.True(game.PlaceOrb(1, 1));
+		Events(game);
+		game.Rewind(false);
+		AppEvent fly = Events(game).Find(e => e.Type == AppEventType.MultiplierFly);
+		Assert.Equal(1, fly.Info);
+		Assert.Equal(new Position(-1, -1), fly.Position);
 	}
 
 	[Fact]

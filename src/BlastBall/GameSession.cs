@@ -698,8 +698,14 @@ namespace BlastBall
 			Release(float.MaxValue);
 			ready.Clear();
 			ClearMoves();
+			int multiplier = v.multiplier;
 			v = undo;
 			undo = null;
+			if(v.multiplier != multiplier) {
+				AppEvent fly = At(AppEventType.MultiplierFly, new Position(-1, -1));
+				fly.Info = v.multiplier;
+				Add(fly, 0f);
+			}
 			int k = 0;
 			foreach(Square square in squares) {
 				square.position = new Position(undoCells[square.id] / 4, undoCells[square.id] % 4);
