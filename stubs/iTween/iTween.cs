@@ -82,6 +82,9 @@ public class iTween : MonoBehaviour {
 		tween.delay = args.ContainsKey("delay") ? F(args["delay"]) : 0f;
 		// Defaults.isLocal counts as it is at the call (MissionInfoScript sets it around its calls).
 		tween.isLocal = args.ContainsKey("islocal") ? (bool)args["islocal"] : Defaults.isLocal;
+		// one that starts now stops an older one of the same kind before that one updates again
+		if (tween.delay <= 0f)
+			tween.StopOlder();
 	}
 
 	void Update() {
@@ -112,19 +115,22 @@ public class iTween : MonoBehaviour {
 			target.SendMessage(method);
 	}
 
-	// At the end of the delay: an older running tween of the same kind stops, the start values are taken.
-	void StartTween() {
-		running = true;
+	void StopOlder() {
 		foreach (iTween other in GetComponents<iTween>()) {
 			if (other != this && other.running && !other.finished && other.kind == kind) {
 				other.finished = true;
 				Destroy(other);
 			}
 		}
+	}
+
+	// At the end of the delay: an older running tween of the same kind stops, the start values are taken.
+	void StartTween() {
+		running = true;
+		StopOlder();
 		Transform tr = transform;
 		switch (kind) {
 		case "fadeto":
-			// without "alpha" (calvovo/aMenuTransition.cs:62) nothing fades
 			bool fades = args.ContainsKey("alpha");
 			sprites = fades ? GetComponentsInChildren<SpriteRenderer>() : new SpriteRenderer[0];
 			texts = fades ? GetComponentsInChildren<TextMesh>() : new TextMesh[0];
