@@ -214,11 +214,11 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 		
 		TutorialController.LoadTutorialInfo();
 		int languageInt = PlayerPrefs.GetInt(keyLanguage,-1);
+		// Only stored languages 0 to 3 are accepted. Anything else, including the -1 default on
+		// first launch, shows the language picker before any tutorial or bonus.
 		if(languageInt >= 0 && languageInt < 4)	{
 			LanguageScript.Language = (LanguageScript.Languages)languageInt;
 		}
-		// Only stored languages 0 to 3 are accepted. Anything else, including the -1 default on
-		// first launch, shows the language picker before any tutorial or bonus.
 		if(languageInt < 0 || languageInt >= 4)	{
 			OverlayScript.Default.Show(OverlayStyle.LanguageMessage);
 		}	else if(!TutorialController.TutorialComplete)	{
