@@ -816,7 +816,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 			}
 		}
 		// A score lower than every kept entry is appended at the end only while there is room.
-		if(!added && count < 19)	{
+		if(!added && count < 20)	{
 			newScores += (GameCenterController.IsLoggedIn ? Social.localUser.userName : facebookCtrl.IsLoggedIn || facebookCtrl.HasLocalLog ? AccSession.UserName : LanguageScript.GetText(LanguageScript.StringType.MenuLabels,1)) + ";" + score;
 		}
         // The trailing separator is removed so that the next Split does not produce an empty

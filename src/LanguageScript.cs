@@ -264,13 +264,13 @@ public class LanguageScript
 	}
 
 	/// <summary>
-	/// A non-null label is appended each time it is passed in, and from then on it is notified on
-	/// every language change. Rows differ in length between languages; an index past the current
-	/// row returns an empty string rather than throwing. A negative index, or a type or language
-	/// outside the tables, still throws.
+	/// A non-null label is registered once, and from then on it is notified on every language
+	/// change. Rows differ in length between languages; an index past the current row returns an
+	/// empty string rather than throwing. A negative index, or a type or language outside the
+	/// tables, still throws.
 	/// </summary>
 	public static string GetText(aLanguageLabel label, StringType type, int index){
-		if(label!=null){
+		if(label!=null && !registeredLabels.Contains(label)){
 			registeredLabels.Add(label);
 		}
 
@@ -318,10 +318,12 @@ public class LanguageScript
 	}
 		
 	/// <summary>
-	/// Labels, then buttons, then textures are notified. Nothing here removes entries, so every
-	/// object registered stays in these lists and is called on each language change.
+	/// Labels, then buttons, then textures are notified; destroyed ones are dropped first.
 	/// </summary>
 	private static void UpdateLabels(){
+		registeredLabels.RemoveAll(l => l == null);
+		registeredButtons.RemoveAll(b => b == null);
+		registeredTextures.RemoveAll(t => t == null);
 		foreach(aLanguageLabel aL in registeredLabels){
 			aL.DidUpdateLanguage();
 		}

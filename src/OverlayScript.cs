@@ -502,7 +502,7 @@ public class OverlayScript : aBranch, aButtonDelegate
             Hide();
         }
         
-        if(!okCallbackSet)
+        if(okCallbackSet)
         {
             SetTapCallback(0, null, null);
         }
@@ -530,7 +530,7 @@ public class OverlayScript : aBranch, aButtonDelegate
             Hide();
         }
         
-        if(!okCallbackSet)
+        if(okCallbackSet)
         {
             SetTapCallback(0, null, null);
         }
@@ -592,6 +592,8 @@ public class OverlayScript : aBranch, aButtonDelegate
             bonusMenu.SetState(day);
             
             currentSize = maxSize;
+            // This opening has no callback of its own; an earlier Show's target is not called again.
+            callbackTarget = null;
             DidFinishTransition();
             isShowing = true;
             for(int i=0; i<bubbles.Length; i++)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// This works like TutorialChatScript but enters from the right with a slower blink. The phase
-/// value is 0 hidden, 1 sliding in, 2 idle, and 4 sliding out.
+/// value is 0 hidden, 1 sliding in, 2 idle, 3 blinking, and 4 sliding out.
 /// </summary>
 public class TutorialInfoScript : MonoBehaviour
 {
@@ -32,7 +32,7 @@ public class TutorialInfoScript : MonoBehaviour
 		}
 		else
 		{
-			// During a slide the type is only stored; DidShow or BlinkOn2 applies it later.
+			// During a slide or a blink the type is only stored; DidShow or BlinkOn2 applies it later.
 			newType = type;
 		}
 	}
@@ -78,6 +78,7 @@ public class TutorialInfoScript : MonoBehaviour
 			return;
 		
 		currentType = newType;
+		phase = 3;
 		
 		message.text = LanguageScript.GetText(LanguageScript.StringType.TutorialMessages, currentType);
 		
@@ -106,6 +107,9 @@ public class TutorialInfoScript : MonoBehaviour
 	private void BlinkOn2()
 	{
 		message.gameObject.SetActive(true);
+		// A Hide during the blink has started the slide-out, which stays in phase 4.
+		if(phase != 3)
+			return;
 		phase = 2;
 		if(newType != currentType)
 		{

@@ -39,8 +39,7 @@ public class TutorialOverlayScript : MonoBehaviour, aButtonDelegate
 		if(fading)
 			return;
 		
-		// Both tweens call DidFinishFading, so it runs twice; the second call uses an overlayIndex
-		// of -1.
+		// Both tweens call DidFinishFading; the second call finds overlayIndex already -1.
 		iTween.FadeTo(overlayBackground.gameObject, iTween.Hash("alpha", 0f, "time", fadeTime, "onComplete", "DidFinishFading", "onCompleteTarget", gameObject));
 		iTween.FadeTo(overlays[overlayIndex].gameObject, iTween.Hash("alpha", 0f, "time", fadeTime, "onComplete", "DidFinishFading", "onCompleteTarget", gameObject));
 		fading = true;
@@ -50,7 +49,8 @@ public class TutorialOverlayScript : MonoBehaviour, aButtonDelegate
 	void DidFinishFading()
 	{
 		overlayBackground.gameObject.SetActive(false);
-		overlays[overlayIndex].gameObject.SetActive(false);
+		if(overlayIndex >= 0)
+			overlays[overlayIndex].gameObject.SetActive(false);
 		overlayIndex = -1;
 		fading = false;
 	}

@@ -49,15 +49,13 @@ public class aFriendsController : MonoBehaviour
 		
 		// Create user instance
 		currentUser = new aPlayerInfo(id, name, score, level);
+		friendsList.Clear();
 		
 		// The first time a user is seen, nothing is written yet because SaveLocalInfo returns on
 		// an empty list.
 		if (!LoadLocalInfo()) {
 			SaveLocalInfo();
 		}
-		
-		// Clearing after LoadLocalInfo also discards the friends it just added.
-		friendsList.Clear();
 		
 		if (reloadFriends) {
 			aBackendController.main.LoadFriendsInfo(id);
@@ -142,10 +140,10 @@ public class aFriendsController : MonoBehaviour
 		
 		string savedData	= PlayerPrefs.GetString(keyLocalFriends, string.Empty);
 		// The expected format is {userId={f1;f2;...}}, written by SaveLocalInfo, so the top split
-		// must give exactly two parts.
+		// must give exactly two parts, the first this user's id.
 		string[] savedDatas	= Serialize.GetParts(savedData, '=');
 		
-		if (savedDatas.Length != 2) {
+		if (savedDatas.Length != 2 || savedDatas[0] != currentUser.id) {
 			return false;
 		}
 		

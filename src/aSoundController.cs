@@ -80,6 +80,12 @@ public class aSoundController : MonoBehaviour
 			maxVolume = newVolume;
 		}
 		
+		// A lower target takes the volume down at once; FadeIn only raises it.
+		if (currentVolume > maxVolume) {
+			currentVolume = maxVolume;
+			audioSource.volume = currentVolume * SoundController.Default.Volume;
+		}
+		
 		FadeIn();
 	}
 	

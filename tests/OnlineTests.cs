@@ -90,7 +90,7 @@ public class OnlineTests : IDisposable {
 	}
 
 	[Fact]
-	public void WithNoServerTheGameGoesOnAndANewUserHasNoSavedFriends() {
+	public void WithNoServerTheGameGoesOnAndAUserSeesOnlyTheFriendsSavedForThem() {
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		Environment.SetEnvironmentVariable("BACKEND_URL", "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/");
@@ -105,6 +105,12 @@ public class OnlineTests : IDisposable {
 		Play.StartGame();
 		Play.QuitGame();
 		Assert.Contains("menu    MainMenu", Play.Do("show"));
+
+		// the friends this user saved on the device
+		Play.Start(Play.Prefs(Play.BonusClaimed, "s\tLocalFriends\t{u1={{u2,Bob,500,3}}}"));
+		Play.ToMainMenu();
+		Login("u1:Ann:u2");
+		Assert.Contains("\"1. Bob\"", FriendsTab());
 	}
 
 	[Fact]
