@@ -152,7 +152,8 @@ public abstract class aBreeze
 		}
 		else if(currentTime < time)
 		{
-			updateMethod = new aBreeze.UpdateMethod(RunUpdate);
+			// With no delay the wait still begins the step, then hands on to RunUpdate.
+			updateMethod = new aBreeze.UpdateMethod(WaitUpdate);
 		}
 		else
 		{
@@ -201,14 +202,17 @@ public abstract class aBreeze
 			{
 				beginningCallback.Call();
 			}
-			// With time 0, the end runs immediately after the start, but the ending callback is
-			// skipped, because only RunUpdate invokes it.
+			// With time 0, the end and the ending callback run immediately after the start.
 			if(currentTime < time)
 			{
 				updateMethod = new aBreeze.UpdateMethod(RunUpdate);
 			}
 			else
 			{
+				if(endingCallback != null)
+				{
+					endingCallback.Call();
+				}
 				End();
 				Finish();
 			}

@@ -109,6 +109,8 @@ public class aButton2 : aMenuElement
 
 		Component[] components = delegateObject.GetComponents<Component>();
 		bool foundDelegate = false;
+		this.delegateObject = null;
+		buttonDelegate = null;
 		
 		for(int i=0; i<components.Length; i++)
 		{
@@ -256,7 +258,7 @@ public class aButton2 : aMenuElement
 		
 		TextMesh label = Label;
 		
-		if(label != null)
+		if(label != null && colorScheme >= 0)
 			label.color = colorSchemes[colorScheme][(int)State.Pressed];
 	}
 	
@@ -296,7 +298,7 @@ public class aButton2 : aMenuElement
 		
 		TextMesh label = Label;
 		
-		if(label != null)
+		if(label != null && colorScheme >= 0)
 			label.color = colorSchemes[colorScheme][(int)State.Default];
 	}
 	

@@ -8,6 +8,7 @@ public class aScrollBar : aMenuElement
 	public SpriteRenderer tracker;
 	
 	Vector3 trackerPos;
+	Sprite cropped;
 	
 	private void Awake()
 	{
@@ -17,10 +18,13 @@ public class aScrollBar : aMenuElement
 				
 	public void SetPos(float pos)
 	{
-		// Crops the tracker sprite width linearly from 24 (pos 0) to 916 (pos 1). Each call crops
-		// the sprite produced by the previous call.
+		// Crops the tracker sprite width linearly from 24 (pos 0) to 916 (pos 1), out of the texture
+		// of the sprite produced by the previous call, which is then destroyed.
 		Sprite tex = tracker.sprite.GetArea(new Rect(0, 0, 24.0f + (pos * 892), 192), new Vector2(0, 0.5f));
 		tracker.sprite = tex;
+		if(cropped != null)
+			Destroy(cropped);
+		cropped = tex;
 	}
 	
 	void UpdateTracker()

@@ -51,9 +51,8 @@ public class aSession
 	public bool Deserialize(string serialization)
 	{
 		string[] subParts = serialization.Split('>');
-		// Each nested part builds another aSession, so deserialization recurses into every prior
-		// session.
-		prevSession = new aSession(subParts.Length > 0 ? subParts[0] : "0");
+		// The part before '>' builds the earlier session; "0", or no '>', means there is none.
+		prevSession = subParts.Length > 1 && subParts[0] != "0" ? new aSession(subParts[0]) : null;
 
 		return false;
 	}

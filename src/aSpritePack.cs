@@ -34,7 +34,7 @@ public class aSpritePack : MonoBehaviour
 			return 1;
 		}
 
-		if(sprites == null)
+		if(sprites == null || sprites.Length == 0)
 			return 2;
 		
 		if(index >= sprites.Length)

@@ -13,7 +13,7 @@ namespace calvovo
 
         public static string GetName (string input)
         {
-            return input.Substring(0, input.IndexOf(':')-1);
+            return input.Substring(0, System.Math.Max(0, input.IndexOf(':')));
         }
 
         public static string[] GetParts (string input, char separator = ';')

@@ -104,7 +104,7 @@ public class aMenuTransition : MonoBehaviour {
 		switch (outTransition.type)
 		{
 		case calvovo.TransitionType.Move:
-			iTween.MoveUpdate(this.gameObject, outTransition.toPos, 0f);
+			iTween.MoveUpdate(this.gameObject, iTween.Hash("time", 0, "position", outTransition.toPos, "islocal", true));
 			break;
 			
 		case calvovo.TransitionType.Fade:

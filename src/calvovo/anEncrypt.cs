@@ -26,7 +26,7 @@ namespace calvovo
 				seed = new System.Random().Next(1, 29);
 			
 			long k = maxIndex / 8 + maxIndex / 32 * (seed);
-			long n = k * k / 2 + (index % 2 == 0 ? -1 : 1) * index * index;
+			long n = k * k / 2 + (index % 2 == 0 ? -1 : 1) * (long)index * index;
 
 			// Low six bits hold seed*2+1, always odd, so the seed can be read back from index %
 			// 64.

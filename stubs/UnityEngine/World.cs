@@ -133,8 +133,12 @@ namespace UnityEngine {
 				}
 				return;
 			}
-			// The scripts destroy GameObjects and components (never a Transform) only.
-			Component component = (Component)obj;
+			// The scripts destroy GameObjects, components (never a Transform) and sprites they made.
+			Component component = obj as Component;
+			if((object)component == null) {
+				obj.destroyed = true;
+				return;
+			}
 			DestroyComponent(component);
 			component.owner.components.Remove(component);
 		}
