@@ -91,6 +91,8 @@ public class SquarePointerScript : MonoBehaviour
 		}
 		
 		shouldFade = true;
+		// The pass that a StopFlashing let run on ends here, so only this sequence's tweens run.
+		iTween.Stop(gameObject);
 		if(style == 1)
 		{	SlideBack();
 	    }
@@ -101,7 +103,7 @@ public class SquarePointerScript : MonoBehaviour
 	
 	/// <summary>
 	/// Clearing shouldFade lets the current tween loop finish its pass. FadeIn and FadeIn2 then
-	/// stop the next one.
+	/// stop the next one, unless BeginFlashing ends the pass first.
 	/// </summary>
 	public void StopFlashing(FadePhase stopPhase)
 	{

@@ -1342,7 +1342,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
 
                 // Once the finger goes more than one cell past the board edge, the drag ends. The
                 // last valid position is committed, if there is one.
-                if(newColumn < -1 || newColumn > 5 || newLine < -1 || newLine > 5) {
+                if(newColumn < -1 || newColumn > 4 || newLine < -1 || newLine > 4) {
                     if(null != validSlidePos && game.CanPush(selectedPos.line, selectedPos.column, validSlidePos.line, validSlidePos.column) > 0) {
                         if(CurrentTutorialPhase == TutorialPhase.MoveSecondSquare && !game.GetSquareMoves()[0].direction.IsSameAs(BlastBall.Direction.Right)) {
                             SetPhase(TablePhase.SquareSelect);
@@ -1403,6 +1403,10 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                 }
             }
             else {
+                // The finger left the extended board: the square is let go as on release.
+                squareBlocked = false;
+                game.GetSquare(selectedSquare).ChangeStateTo(BlastBall.Square.State.Normal);
+                squares[selectedSquare].ScrewBlockedMoveStop();
                 if(null != validSlidePos && game.CanPush(selectedPos.line, selectedPos.column, validSlidePos.line, validSlidePos.column) > 0) {
                     if(CurrentTutorialPhase == TutorialPhase.MoveSecondSquare && !game.GetSquareMoves()[0].direction.IsSameAs(BlastBall.Direction.Right)) {
                         SetPhase(TablePhase.SquareSelect);
@@ -1423,6 +1427,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                     validSlidePos = null;
                     SetPhase(TablePhase.SquareSelect);
                 }
+                game.ClearMoves();
             }
             break;
         case TablePhase.RotationSelect:

@@ -248,6 +248,10 @@ namespace BlastBall
 				                        OrbFeature.None);
 				break;
 			case AppEventType.PassOrb:
+				// As in UpdateState, only bombs and screws lose their feature.
+				nextState = new OrbInfo(currentState.type, currentState.HasBomb || currentState.IsScrewed
+				                        ? OrbFeature.None : currentState.feature);
+				break;
 			case AppEventType.UseSpecial:
 			case AppEventType.UnscrewOrb:
 			case AppEventType.DefuseBomb:

@@ -211,7 +211,7 @@ namespace BlastBall
 		{
 			return ((type == orbInfo.type)
 			        && (feature == orbInfo.feature)
-					&& (counter == orbInfo.counter));
+					&& (GetCounter() == orbInfo.GetCounter()));
 		}
 
 		/// <summary>
@@ -220,7 +220,7 @@ namespace BlastBall
 		/// </summary>
 		public bool OnlyDiffersByCounter(OrbInfo orbInfo)
 		{
-			return ((counter != orbInfo.counter)
+			return ((GetCounter() != orbInfo.GetCounter())
 			        && (type == orbInfo.type)
 					&& (feature == orbInfo.feature));
 		}

@@ -41,6 +41,14 @@ public class iTween : MonoBehaviour {
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, "scaleto"); }
 	public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
 
+	// Every tween on the target ends at once, delayed ones too, with no oncomplete.
+	public static void Stop(GameObject target) {
+		foreach (iTween tween in target.GetComponents<iTween>()) {
+			tween.finished = true;
+			Destroy(tween);
+		}
+	}
+
 	public static void FadeUpdate(GameObject target, float alpha, float time) {
 		foreach (SpriteRenderer s in target.GetComponentsInChildren<SpriteRenderer>()) {
 			Color c = s.color;
