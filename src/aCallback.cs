@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A timed step with no animation of its own, used only for its callbacks and delay.
 /// </summary>
-public class aCallback : aBreeze<aCallback>
+public class aCallback : aTween<aCallback>
 {
 	public aCallback()
 	{

@@ -2,11 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Runs a set of aBreeze items each frame and removes itself once none remain.
+/// Runs a set of aTween items each frame and removes itself once none remain.
 /// </summary>
 public class aTransition : MonoBehaviour
 {
-	protected List <aBreeze> list = new List <aBreeze>();
+	protected List <aTween> list = new List <aTween>();
 	
 	public int itemCount
 	{
@@ -38,7 +38,7 @@ public class aTransition : MonoBehaviour
 	/// <summary>
 	/// Returns -1 for null, 0 when added; duplicates are allowed.
 	/// </summary>
-	public int Add(aBreeze item)
+	public int Add(aTween item)
 	{
 		if(item == null)
 			return -1;
@@ -51,7 +51,7 @@ public class aTransition : MonoBehaviour
 	/// <summary>
 	/// Returns -1 for null, 1 when the item is absent, 0 when removed.
 	/// </summary>
-	public int Remove(aBreeze item)
+	public int Remove(aTween item)
 	{
 		if(item == null)
 			return -1;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// A timed step waits for delay, calls the beginning callback, runs for time, calls the ending
 /// callback, and then loops or finishes.
 /// </summary>
-public abstract class aBreeze
+public abstract class aTween
 {
 	public enum Type
 	{
@@ -13,7 +13,7 @@ public abstract class aBreeze
 	
 	protected delegate void UpdateMethod();
 	
-	protected readonly aBreeze.Type breezeType;
+	protected readonly aTween.Type tweenType;
 	
 	protected float time;
 	protected float currentTime;
@@ -32,9 +32,9 @@ public abstract class aBreeze
 	protected aSummon beginningCallback;
 	protected aSummon endingCallback;
 	
-	protected aBreeze.UpdateMethod updateMethod;
+	protected aTween.UpdateMethod updateMethod;
 	
-	protected aBreeze()
+	protected aTween()
 	{
 	}
 	
@@ -148,12 +148,12 @@ public abstract class aBreeze
 	{
 		if(currentDelay > 0)
 		{
-			updateMethod = new aBreeze.UpdateMethod(WaitUpdate);
+			updateMethod = new aTween.UpdateMethod(WaitUpdate);
 		}
 		else if(currentTime < time)
 		{
 			// With no delay the wait still begins the step, then hands on to RunUpdate.
-			updateMethod = new aBreeze.UpdateMethod(WaitUpdate);
+			updateMethod = new aTween.UpdateMethod(WaitUpdate);
 		}
 		else
 		{
@@ -205,7 +205,7 @@ public abstract class aBreeze
 			// With time 0, the end and the ending callback run immediately after the start.
 			if(currentTime < time)
 			{
-				updateMethod = new aBreeze.UpdateMethod(RunUpdate);
+				updateMethod = new aTween.UpdateMethod(RunUpdate);
 			}
 			else
 			{
@@ -240,9 +240,9 @@ public abstract class aBreeze
 /// T is the concrete subclass, so chained calls keep that type; for example, new
 /// aCallback().After(1).In(2).
 /// </summary>
-public abstract class aBreeze<T> : aBreeze where T : aBreeze<T>
+public abstract class aTween<T> : aTween where T : aTween<T>
 {
-	protected aBreeze()
+	protected aTween()
 	{
 	}
 	
