@@ -60,7 +60,7 @@ public class aBranch : MonoBehaviour
 		return call;
 	}
 	
-	public aCallback Callback(aSummon callback)
+	public aCallback Callback(aCallable callback)
 	{
 		aCallback call = new aCallback();
 		call.SetBeginningCallback(callback);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Both parameters are captured when the callback is created and passed together on every Call.
 /// </summary>
-public class aDoubleParamCallback<T1, T2> : aSummon
+public class aDoubleParamCallback<T1, T2> : aCallable
 {
 	public delegate void Method(T1 param1, T2 param2);
 	

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Wraps a method with no arguments as an aSummon.
+/// Wraps a method with no arguments as an aCallable.
 /// </summary>
-public class aSimpleCallback : aSummon
+public class aSimpleCallback : aCallable
 {
 	public delegate void Method();
 	

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class aSingleParamCallback<T> : aSummon
+public class aSingleParamCallback<T> : aCallable
 {
 	public delegate void Method(T param);
 	

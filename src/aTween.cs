@@ -29,8 +29,8 @@ public abstract class aTween
 	protected int loops = 1;
 	protected int currentLoops = 1;
 	
-	protected aSummon beginningCallback;
-	protected aSummon endingCallback;
+	protected aCallable beginningCallback;
+	protected aCallable endingCallback;
 	
 	protected aTween.UpdateMethod updateMethod;
 	
@@ -95,7 +95,7 @@ public abstract class aTween
 		beginningCallback = new aSingleParamCallback<string>(call, param);
 	}
 	
-	public void SetBeginningCallback(aSummon callback)
+	public void SetBeginningCallback(aCallable callback)
 	{
 		beginningCallback = callback;
 	}
@@ -120,7 +120,7 @@ public abstract class aTween
 		endingCallback = new aSingleParamCallback<string>(call, param);
 	}
 	
-	public void SetEndingCallback(aSummon callback)
+	public void SetEndingCallback(aCallable callback)
 	{
 		endingCallback = callback;
 	}
@@ -270,7 +270,7 @@ public abstract class aTween<T> : aTween where T : aTween<T>
 		return (T)this;
 	}
 	
-	public T BeginWith(aSummon callback)
+	public T BeginWith(aCallable callback)
 	{
 		SetBeginningCallback(callback);
 		return (T)this;
@@ -306,7 +306,7 @@ public abstract class aTween<T> : aTween where T : aTween<T>
 		return (T)this;
 	}
 	
-	public T EndWith(aSummon callback)
+	public T EndWith(aCallable callback)
 	{
 		SetEndingCallback(callback);
 		return (T)this;

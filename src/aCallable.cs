@@ -1,0 +1,4 @@
+public interface aCallable
+{
+	void Call();
+}

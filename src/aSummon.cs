@@ -1,4 +1,0 @@
-public interface aSummon
-{
-	void Call();
-}
