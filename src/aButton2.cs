@@ -65,10 +65,10 @@ public class aButton2 : aMenuElement
 	
 	public SpriteRenderer painter
 	{
-		get { if(spriteRenderer == null) AquirePainter(); return spriteRenderer; }
+		get { if(spriteRenderer == null) AcquirePainter(); return spriteRenderer; }
 	}
 	
-	public void AquirePainter()
+	public void AcquirePainter()
 	{
 		spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
 		
@@ -81,7 +81,7 @@ public class aButton2 : aMenuElement
 		get { return collisionArea; }
 	}
 	
-	public void AquireCollision()
+	public void AcquireCollision()
 	{
 		collisionArea = gameObject.GetComponent<BoxCollider>();
 		
@@ -157,12 +157,12 @@ public class aButton2 : aMenuElement
 		
 		if(collision == null)
 		{
-			AquireCollision();
+			AcquireCollision();
 			
 			if(collision == null)
 			{
 				gameObject.AddComponent<BoxCollider>();
-				AquireCollision();
+				AcquireCollision();
 			}
 		}
 		

@@ -12,7 +12,7 @@ public class aStateSprite : MonoBehaviour
 	
 	void Awake()
 	{
-		AquirePainter();
+		AcquirePainter();
 	}
 	
 	
@@ -32,7 +32,7 @@ public class aStateSprite : MonoBehaviour
 	}
 	
 	
-	private void AquirePainter()
+	private void AcquirePainter()
 	{
 		painter = GetComponent(typeof(SpriteRenderer)) as SpriteRenderer;
 		
@@ -49,7 +49,7 @@ public class aStateSprite : MonoBehaviour
 		currentSprite = -2;
 		
 		if(painter == null)
-			AquirePainter();
+			AcquirePainter();
 		
 		painter.sprite = null;
 	}
