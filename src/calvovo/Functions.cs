@@ -6,22 +6,22 @@ namespace calvovo
 		// 1000 -> 1.000
 		public static string ValueToScore (int intValue)
 		{
-			string temp = string.Empty;
-			int temp1 = intValue%1000;
+			string result = string.Empty;
+			int group = intValue%1000;
 			
 			intValue /= 1000;
 			
 			while (intValue > 0)
 			{
-				temp = "."+temp1.ToString("D3")+temp;
-				temp1 = intValue%1000;
+				result = "."+group.ToString("D3")+result;
+				group = intValue%1000;
 				
 				intValue /= 1000;
 			}
 			
-			temp = temp1.ToString()+temp;
+			result = group.ToString()+result;
 			
-			return temp;
+			return result;
 		}
 	}
 }
