@@ -13,10 +13,10 @@ namespace calvovo
 		{
 			// maxIndex grows by half and rounds up to 64, e.g. 100 becomes 150 then 192.
 			maxIndex += maxIndex / 2;
-			int ostatok = maxIndex % 64;
+			int remainder = maxIndex % 64;
 			
-			if(ostatok != 0)
-				maxIndex += (64 - ostatok);
+			if(remainder != 0)
+				maxIndex += (64 - remainder);
 
 			int seed;
 
@@ -44,10 +44,10 @@ namespace calvovo
 		public static int Index(long index, int maxIndex)
 		{
 			maxIndex += maxIndex / 2;
-			int ostatok = maxIndex % 64;
+			int remainder = maxIndex % 64;
 			
-			if(ostatok != 0)
-				maxIndex += 64 - ostatok;
+			if(remainder != 0)
+				maxIndex += 64 - remainder;
 			
 			int seed = (int)(index % 64 - 1) / 2;
 			long k = maxIndex / 8 + maxIndex / 32 * (seed);
