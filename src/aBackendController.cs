@@ -40,8 +40,8 @@ public class aBackendController : MonoBehaviour
         form.AddField("b", calvovo.Tool.Encrypt(userId, keyId));
         form.AddField("c", code);
 
-        WWW tmp = new WWW(url+"bb_2l.php", form);
-        StartCoroutine(DidLoadInfo(tmp));
+        WWW www = new WWW(url+"bb_2l.php", form);
+        StartCoroutine(DidLoadInfo(www));
     }
 
     private IEnumerator DidLoadInfo(WWW request)
@@ -62,7 +62,7 @@ public class aBackendController : MonoBehaviour
     {
         WWWForm form = new WWWForm();
 
-        string tmp = userName + "=" + 
+        string userInfo = userName + "=" + 
                     calvovo.Tool.Encrypt(prevSessionId, keySessionPrev) + "=" + 
                     calvovo.Tool.Encrypt(sessionId, keySessionCurrent) + "=" + 
                     calvovo.Tool.Encrypt(dateInfo, keyDate) + "=" + 
@@ -71,7 +71,7 @@ public class aBackendController : MonoBehaviour
                     calvovo.Tool.Encrypt(userId, keyId) + "=" + 
                     calvovo.Tool.Encrypt(score.ToString(), keyScore);
 
-        form.AddField("b", tmp);
+        form.AddField("b", userInfo);
         form.AddField("c", code);
         
         WWW www = new WWW(url+"bb_2u.php", form);
@@ -100,8 +100,8 @@ public class aBackendController : MonoBehaviour
         form.AddField("bb", calvovo.Tool.Encrypt(friendIds, keyInfo));
         form.AddField("c", code);
         
-        WWW tmp = new WWW(url+"bb_2af.php", form);
-        StartCoroutine(DidAddFriends(tmp));
+        WWW www = new WWW(url+"bb_2af.php", form);
+        StartCoroutine(DidAddFriends(www));
     }
 
     private IEnumerator DidAddFriends(WWW request)
@@ -127,8 +127,8 @@ public class aBackendController : MonoBehaviour
         form.AddField("b", calvovo.Tool.Encrypt(userId, keyId));
         form.AddField("c", code);
         
-        WWW tmp = new WWW(url+"bb_2f.php", form);
-        StartCoroutine(DidLoadFriendsInfo(tmp));
+        WWW www = new WWW(url+"bb_2f.php", form);
+        StartCoroutine(DidLoadFriendsInfo(www));
     }
 
     private IEnumerator DidLoadFriendsInfo(WWW request)
