@@ -20,11 +20,11 @@ public class aScrollBar : aMenuElement
 	{
 		// Crops the tracker sprite width linearly from 24 (pos 0) to 916 (pos 1), out of the texture
 		// of the sprite produced by the previous call, which is then destroyed.
-		Sprite tex = tracker.sprite.GetArea(new Rect(0, 0, 24.0f + (pos * 892), 192), new Vector2(0, 0.5f));
-		tracker.sprite = tex;
+		Sprite sprite = tracker.sprite.GetArea(new Rect(0, 0, 24.0f + (pos * 892), 192), new Vector2(0, 0.5f));
+		tracker.sprite = sprite;
 		if(cropped != null)
 			Destroy(cropped);
-		cropped = tex;
+		cropped = sprite;
 	}
 	
 	void UpdateTracker()
