@@ -67,7 +67,7 @@ public class aSpritePack : MonoBehaviour
 		get
 		{
 			// Size is zero when cleared with RemoveSprite.
-			return spriteIndex == -1 ? Vector3.zero : (Vector3)painter.sprite.bounds.size;
+			return spriteIndex == -1 ? Vector3.zero : painter.sprite.bounds.size;
 		}
 	}
 }
