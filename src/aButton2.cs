@@ -53,7 +53,7 @@ public class aButton2 : aMenuElement
 	public int StateCount
 	{
 		// State buttons cycle through info states; other styles use the three fixed states.
-		get {return buttonStyle == Style.StateButton ? info : 3;}
+		get {return buttonStyle == Style.StateButton ? info : (int)State.Count;}
 	}
 	
 	public Style style
