@@ -100,7 +100,7 @@ namespace BlastBall
 		Square[] squares = new Square[12];
 		Square[,] grid = new Square[4, 4];
 		SquareMove[] moves = new SquareMove[4];
-		GameState v = new GameState();
+		GameState state = new GameState();
 		GameState undo;
 		int[] undoBalls = new int[49];
 		int[] undoCells = new int[12];
@@ -159,7 +159,7 @@ namespace BlastBall
 			ready.Clear();
 			clock = 0f;
 			ClearMoves();
-			v = new GameState();
+			state = new GameState();
 			undo = null;
 			finished = false;
 			blockReported = false;
@@ -167,7 +167,7 @@ namespace BlastBall
 			totalBalls = Has(BoostType.ExtraBalls) ? ClassicBalls + 10 : ClassicBalls;
 			maxMultiplier = Has(BoostType.Multiplier6x) ? 6 : 5;
 			cooldown = Has(BoostType.MultiplierCooldown) ? 2 : 1;
-			v.ballsLeft = totalBalls;
+			state.ballsLeft = totalBalls;
 
 			foreach(Square square in squares) {
 				foreach(Orb ball in square.logic) {
@@ -449,15 +449,15 @@ namespace BlastBall
 			string script = (gameMode == GameMode.ClassicTutorial1) ? tutorial1Balls
 				: ((gameMode == GameMode.ClassicTutorial2) ? tutorial2Balls : null);
 			if(script != null) {
-				currentOrb.Copy(new OrbInfo(script[v.nextBall++ % script.Length]));
+				currentOrb.Copy(new OrbInfo(script[state.nextBall++ % script.Length]));
 				return;
 			}
 			OrbType type = RandomColour();
 			int roll = Random.Range(0, 100);
-			if(v.turns >= 3 && roll < 6 && !HasScrews) {
+			if(state.turns >= 3 && roll < 6 && !HasScrews) {
 				currentOrb.Set(type, OrbFeature.Screw, 0);
 			}
-			else if(v.turns >= 6 && roll >= 95 && !HasBomb) {
+			else if(state.turns >= 6 && roll >= 95 && !HasBomb) {
 				currentOrb.Set(type, OrbFeature.Bomb, Random.Range(5, 8));
 			}
 			else {
@@ -475,7 +475,7 @@ namespace BlastBall
 		public bool PlaceOrb(int line, int column)
 		{
 			Orb ball = Ball(line, column);
-			if(v.over || v.phase != Phase.PlaceOrb || ball == null || !ball.IsEmpty) {
+			if(state.over || state.phase != Phase.PlaceOrb || ball == null || !ball.IsEmpty) {
 				return false;
 			}
 			Save();
@@ -486,12 +486,12 @@ namespace BlastBall
 			Add(evt, 0f);
 
 			if(gameMode == GameMode.Classic) {
-				v.ballsLeft--;
+				state.ballsLeft--;
 			}
 			if(ball.IsScrewed) {
-				v.screwsPlaced++;
+				state.screwsPlaced++;
 			}
-			v.phase = Phase.SlideSquare;
+			state.phase = Phase.SlideSquare;
 			BlastBall.Rows.AddToCheckList(line, column);
 			Blast(Act.Place);
 			return true;
@@ -507,7 +507,7 @@ namespace BlastBall
 		{
 			ClearMoves();
 			Square mover = GetSquare(new Position(line, column));
-			if(v.over || v.phase != Phase.SlideSquare || mover == null || mover.IsScrewed
+			if(state.over || state.phase != Phase.SlideSquare || mover == null || mover.IsScrewed
 			   || !OnBoard(newLine, newColumn) || (line != newLine && column != newColumn)) {
 				return -1;
 			}
@@ -515,7 +515,7 @@ namespace BlastBall
 				return 0;
 			}
 			Direction direction = Direction.GetDirectionBetween(new Position(line, column), new Position(newLine, newColumn));
-			if(mover.id == v.lastSquare && direction.GetValue() == Direction.OppositeDirection[v.lastDirection]) {
+			if(mover.id == state.lastSquare && direction.GetValue() == Direction.OppositeDirection[state.lastDirection]) {
 				if(!blockReported && TableScript.Default != null) {
 					blockReported = true;
 					TableScript.Default.DidBlockSquare();
@@ -595,13 +595,13 @@ namespace BlastBall
 		public bool DidTapOrb(int line, int column)
 		{
 			Orb ball = Ball(line, column);
-			if(v.over || ball == null || !ball.GetIsSpecial()) {
+			if(state.over || ball == null || !ball.GetIsSpecial()) {
 				return false;
 			}
 			Save();
 			OrbType type = ball.type;
 			Change(ball, AppEventType.UseSpecial, line, column);
-			v.specialsUsed++;
+			state.specialsUsed++;
 			Mission(MissionType.Use3YellowSpecials, type == OrbType.White);
 			Mission(MissionType.Use3PurpleSpecials, type == OrbType.Black);
 			Mission(MissionType.Use10PurpleSpecials, type == OrbType.Black);
@@ -638,7 +638,7 @@ namespace BlastBall
 		public bool ChangeOrbColor(int line, int column)
 		{
 			Orb ball = Ball(line, column);
-			if(v.over || ball == null || !ball.GetIsNormal() || ball.IsGray || ball.IsEmpty) {
+			if(state.over || ball == null || !ball.GetIsNormal() || ball.IsGray || ball.IsEmpty) {
 				return false;
 			}
 			Change(ball, AppEventType.ChangeOrbType, line, column);
@@ -653,12 +653,12 @@ namespace BlastBall
 		public bool Unscrew(int line, int column)
 		{
 			Orb ball = Ball(line, column);
-			if(v.over || ball == null || !ball.IsScrewed) {
+			if(state.over || ball == null || !ball.IsScrewed) {
 				return false;
 			}
 			Save();
 			Change(ball, AppEventType.UnscrewOrb, line, column);
-			v.screwCleared = true;
+			state.screwCleared = true;
 			Mission(MissionType.UseUnscrew);
 			Mission(MissionType.Use5Unscrews);
 			Mission(MissionType.UseDefuseAndUnscrew, true, 12);
@@ -672,7 +672,7 @@ namespace BlastBall
 		public bool Defuse(int line, int column)
 		{
 			Orb ball = Ball(line, column);
-			if(v.over || ball == null || !ball.HasBomb) {
+			if(state.over || ball == null || !ball.HasBomb) {
 				return false;
 			}
 			Save();
@@ -692,18 +692,18 @@ namespace BlastBall
 		/// </summary>
 		public void Rewind(bool fromBomb)
 		{
-			if(undo == null || finished || (v.over && !(fromBomb && v.endType == EndType.Bomb))) {
+			if(undo == null || finished || (state.over && !(fromBomb && state.endType == EndType.Bomb))) {
 				return;
 			}
 			Release(float.MaxValue);
 			ready.Clear();
 			ClearMoves();
-			int multiplier = v.multiplier;
-			v = undo;
+			int multiplier = state.multiplier;
+			state = undo;
 			undo = null;
-			if(v.multiplier != multiplier) {
+			if(state.multiplier != multiplier) {
 				AppEvent fly = At(AppEventType.MultiplierFly, new Position(-1, -1));
-				fly.Info = v.multiplier;
+				fly.Info = state.multiplier;
 				Add(fly, 0f);
 			}
 			int k = 0;
@@ -720,7 +720,7 @@ namespace BlastBall
 
 		void Save()
 		{
-			undo = v.Clone();
+			undo = state.Clone();
 			int k = 0;
 			foreach(Square square in squares) {
 				undoCells[square.id] = square.position.line * 4 + square.position.column;
@@ -771,7 +771,7 @@ namespace BlastBall
 					}
 					Orb ball = Ball(cell);
 					if(ball.IsScrewed) {
-						v.screwCleared = true;
+						state.screwCleared = true;
 					}
 					if(effect[cell] == 1) {
 						AppEvent explosion = At(ball.IsGray ? AppEventType.UberExplosion : AppEventType.OrbExplosion, Cell(cell));
@@ -801,14 +801,14 @@ namespace BlastBall
 				return;
 			}
 
-			v.rows += total.rows;
-			v.rowsThisTurn = true;
-			v.quietTurns = 0;
+			state.rows += total.rows;
+			state.rowsThisTurn = true;
+			state.quietTurns = 0;
 			AddScore(total.score);
 			float end = wave * WaveTime;
 			int multiplier = (Has(BoostType.MultiplierMaximiser) && System.Array.IndexOf(total.sizes, 8) >= 0)
-				? maxMultiplier : System.Math.Min(v.multiplier + 1, maxMultiplier);
-			if(multiplier > v.multiplier) {
+				? maxMultiplier : System.Math.Min(state.multiplier + 1, maxMultiplier);
+			if(multiplier > state.multiplier) {
 				SetMultiplier(multiplier, total.rowCenters[0], end);
 			}
 			if(wave > 1) {
@@ -819,7 +819,7 @@ namespace BlastBall
 				Mission(MissionType.Combo3, wave >= 3);
 				Mission(MissionType.TwoCombo3, wave >= 3);
 				Mission(MissionType.Combo4, wave >= 4);
-				Mission(MissionType.ComboAtMultiplier6, v.multiplier == 6);
+				Mission(MissionType.ComboAtMultiplier6, state.multiplier == 6);
 			}
 		}
 
@@ -851,7 +851,7 @@ namespace BlastBall
 			Position first = Cell(cells[0]);
 			Position last = Cell(cells[n - 1]);
 			Position doubledCentre = first + last;
-			int points = (50 << (n - 5) << specials) * v.multiplier * wave;
+			int points = (50 << (n - 5) << specials) * state.multiplier * wave;
 
 			AppEvent bubble = At(AppEventType.ScoreBubble, Cell(cells[n / 2]));
 			bubble.Info = points * 10 + System.Math.Min(n - 5, 2);
@@ -938,10 +938,10 @@ namespace BlastBall
 		// turns, and the game ends on a bomb at 0, the last ball or a full board.
 		void EndTurn(SquareMove move)
 		{
-			v.turns++;
-			v.phase = Phase.PlaceOrb;
-			v.lastSquare = move.squareId;
-			v.lastDirection = move.direction.GetValue();
+			state.turns++;
+			state.phase = Phase.PlaceOrb;
+			state.lastSquare = move.squareId;
+			state.lastDirection = move.direction.GetValue();
 			blockReported = false;
 			float delay = GetHighestDelay() + Orb.TimeDelay;
 
@@ -949,7 +949,7 @@ namespace BlastBall
 			foreach(Square square in squares) {
 				int points = PowerSquarePoints(square);
 				if(points == 0) {
-					v.held[square.id] = 0;
+					state.held[square.id] = 0;
 					continue;
 				}
 				AppEvent tick = new AppEvent(AppEventType.PowerSquareTick);
@@ -966,7 +966,7 @@ namespace BlastBall
 				Mission(MissionType.YellowSpecialsPowerSquare, type == OrbType.White && points == MegaPoints);
 				Mission(MissionType.PurpleSpecialsPowerSquare, type == OrbType.Black && points == MegaPoints);
 				Mission(MissionType.UberPowerSquare, type == OrbType.Gray);
-				Mission(MissionType.HoldPowerSquare3Turns, ++v.held[square.id] >= 3);
+				Mission(MissionType.HoldPowerSquare3Turns, ++state.held[square.id] >= 3);
 				Achieve(GameCenterController.AchievementType.CreateSpecialPowerSquare, type != OrbType.Gray && points == MegaPoints);
 				Achieve(GameCenterController.AchievementType.CreateUberPowerSquare, type == OrbType.Gray);
 			}
@@ -977,39 +977,39 @@ namespace BlastBall
 					if(square.logic[i].HasBomb) {
 						square.logic[i].UpdateCounter(-1);
 						square.orbs[i].UpdateCounter(-1);
-						if(square.logic[i].GetCounter() == 0 && !v.over) {
-							v.bombCell = CellOf(square.logic[i]);
+						if(square.logic[i].GetCounter() == 0 && !state.over) {
+							state.bombCell = CellOf(square.logic[i]);
 							End(EndType.Bomb);
 						}
 					}
 				}
 			}
 
-			if(!v.rowsThisTurn && ++v.quietTurns >= cooldown) {
-				v.quietTurns = 0;
-				if(v.multiplier > 1) {
-					SetMultiplier(v.multiplier - 1, new Position(-1, -1), delay);
+			if(!state.rowsThisTurn && ++state.quietTurns >= cooldown) {
+				state.quietTurns = 0;
+				if(state.multiplier > 1) {
+					SetMultiplier(state.multiplier - 1, new Position(-1, -1), delay);
 				}
 			}
-			v.rowsThisTurn = false;
+			state.rowsThisTurn = false;
 
 			int inPlay = 0;
 			foreach(Orb ball in Balls()) {
 				inPlay += ball.IsEmpty ? 0 : 1;
 			}
-			Mission(MissionType.Have36BallsWithoutRow, v.rows == 0 && inPlay >= 36);
-			Mission(MissionType.Have39BallsWithoutRow, v.rows == 0 && inPlay >= 39);
+			Mission(MissionType.Have36BallsWithoutRow, state.rows == 0 && inPlay >= 36);
+			Mission(MissionType.Have39BallsWithoutRow, state.rows == 0 && inPlay >= 39);
 			Mission(MissionType.LessThan18Balls, inPlay < 18);
 			Mission(MissionType.LessThan14Balls, inPlay < 14);
 			Mission(MissionType.LessThan10Balls, inPlay < 10);
 
-			if(!v.over && gameMode == GameMode.Classic && v.ballsLeft == 0) {
+			if(!state.over && gameMode == GameMode.Classic && state.ballsLeft == 0) {
 				End(EndType.NoMoreBalls);
 			}
-			else if(!v.over && inPlay == 48) {
+			else if(!state.over && inPlay == 48) {
 				End(EndType.TableFull);
 			}
-			if(v.over) {
+			if(state.over) {
 				currentOrb.Reset();
 			}
 			else {
@@ -1033,7 +1033,7 @@ namespace BlastBall
 
 		void SetMultiplier(int multiplier, Position from, float delay)
 		{
-			v.multiplier = multiplier;
+			state.multiplier = multiplier;
 			AppEvent fly = At(AppEventType.MultiplierFly, from);
 			fly.Info = multiplier;
 			Add(fly, delay);
@@ -1047,16 +1047,16 @@ namespace BlastBall
 
 		void AddScore(int points)
 		{
-			v.score += points;
+			state.score += points;
 			for(int i = 0; i < scoreGoals.Length; i++) {
-				Mission(scoreMissions[i], v.score >= scoreGoals[i]);
+				Mission(scoreMissions[i], state.score >= scoreGoals[i]);
 			}
 		}
 
 		void End(EndType endType)
 		{
-			v.over = true;
-			v.endType = endType;
+			state.over = true;
+			state.endType = endType;
 		}
 
 		/// <summary>
@@ -1071,7 +1071,7 @@ namespace BlastBall
 				return;
 			}
 			finished = true;
-			if(fromPause || !v.over) {
+			if(fromPause || !state.over) {
 				End(EndType.DontAdvance);
 			}
 			bool superFinish = Has(BoostType.SuperFinish);
@@ -1079,11 +1079,11 @@ namespace BlastBall
 			float delay = GetHighestDelay() + (bombDelay ? 1.5f : Orb.TimeDelay);
 			foreach(Orb ball in Balls()) {
 				int cell = CellOf(ball);
-				if(ball.IsEmpty || (bombDelay && cell == v.bombCell)) {
+				if(ball.IsEmpty || (bombDelay && cell == state.bombCell)) {
 					continue;
 				}
 				if(superFinish && ball.GetIsSpecial()) {
-					int points = 100 * v.multiplier;
+					int points = 100 * state.multiplier;
 					AddScore(points);
 					AppEvent bubble = At(AppEventType.ScoreBubble, Cell(cell));
 					bubble.Info = points * 10;
@@ -1101,13 +1101,13 @@ namespace BlastBall
 
 			Achieve(GameCenterController.AchievementType.FinishedWithSuperFinishBoostEquiped, superFinish);
 			Mission(MissionType.SuperFinishBlast, blasted > 0);
-			if(v.endType == EndType.NoMoreBalls || v.endType == EndType.TableFull || v.endType == EndType.Bomb) {
-				bool allBalls = v.endType == EndType.NoMoreBalls;
+			if(state.endType == EndType.NoMoreBalls || state.endType == EndType.TableFull || state.endType == EndType.Bomb) {
+				bool allBalls = state.endType == EndType.NoMoreBalls;
 				Mission(MissionType.FinishWith25Balls, allBalls);
-				Mission(MissionType.FinishWith25BallsWithoutSpecials, allBalls && v.specialsUsed == 0);
+				Mission(MissionType.FinishWith25BallsWithoutSpecials, allBalls && state.specialsUsed == 0);
 				Mission(MissionType.FinishWith35Balls, allBalls && totalBalls > ClassicBalls);
 				Mission(MissionType.Finish3GamesWith25Balls, true, allBalls ? 1 : -1);
-				Mission(MissionType.FinishWithoutClearingScrews, v.screwsPlaced > 0 && !v.screwCleared);
+				Mission(MissionType.FinishWithoutClearingScrews, state.screwsPlaced > 0 && !state.screwCleared);
 			}
 		}
 
@@ -1116,7 +1116,7 @@ namespace BlastBall
 		/// </summary>
 		public EndType GetEndType()
 		{
-			return v.over ? v.endType : EndType.Quit;
+			return state.over ? state.endType : EndType.Quit;
 		}
 
 		/// <summary>
@@ -1124,7 +1124,7 @@ namespace BlastBall
 		/// </summary>
 		public Position GetBombPos()
 		{
-			return (v.endType == EndType.Bomb && v.bombCell >= 0) ? Cell(v.bombCell) : null;
+			return (state.endType == EndType.Bomb && state.bombCell >= 0) ? Cell(state.bombCell) : null;
 		}
 
 		public void RemoveBomb(Position orbCell)
@@ -1141,30 +1141,30 @@ namespace BlastBall
 		#region State
 
 		public Phase phase {
-			get { return v.phase; }
+			get { return state.phase; }
 		}
 
 		public int Turns {
-			get { return v.turns; }
+			get { return state.turns; }
 		}
 
 		/// <summary>
 		/// Rows blasted this game.
 		/// </summary>
 		public int Rows {
-			get { return v.rows; }
+			get { return state.rows; }
 		}
 
 		public int Score {
-			get { return v.score; }
+			get { return state.score; }
 		}
 
 		public int Multiplier {
-			get { return v.multiplier; }
+			get { return state.multiplier; }
 		}
 
 		public bool IsOver {
-			get { return v.over; }
+			get { return state.over; }
 		}
 
 		/// <summary>
@@ -1172,12 +1172,12 @@ namespace BlastBall
 		/// </summary>
 		public int TurnsLeftInt()
 		{
-			return v.ballsLeft;
+			return state.ballsLeft;
 		}
 
 		public float TurnsLeft()
 		{
-			return (float)v.ballsLeft / totalBalls;
+			return (float)state.ballsLeft / totalBalls;
 		}
 
 		public bool HasPowerSquares {
