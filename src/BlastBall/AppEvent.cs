@@ -117,9 +117,6 @@ namespace BlastBall
 		/// </summary>
 		public override string ToString()
 		{
-			int squareId = OrbSquare;
-			int orbIndex = OrbIndex;
-			
 			return string.Format("{0} - ({1}, {2}) @ {3},{4} / ({5}, {6})", Type, OrbInfo.Type, OrbInfo.Feature, OrbSquare, OrbIndex, Position.line, Position.column);
 		}
 		

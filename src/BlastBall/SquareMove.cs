@@ -45,8 +45,7 @@ namespace BlastBall
 		{
 			// The separator shows the move boundary: " | " ends a move, " ~ " means more steps
 			// follow.
-			string s = "(" + squareId + ") -" + direction + "-> " + distance + (endOfMove ? " | " : " ~ ");
-			return s;
+			return "(" + squareId + ") -" + direction + "-> " + distance + (endOfMove ? " | " : " ~ ");
 		}
 	}
 }
