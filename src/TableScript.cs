@@ -2000,7 +2000,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
         for(int i = 0; i < currentBoosts.Length; i++) {
             // Stored boost id 5 adds 10 % with integer rounding down. For example, 1234 becomes
             // 1234 + 123 = 1357.
-            if(currentBoosts[i] == 5) {
+            if(currentBoosts[i] == (int) BlastBall.BoostType.ExtraScore) {
                 reward = true;
                 break;
             }
