@@ -116,8 +116,7 @@ public class HandPointerScript : MonoBehaviour
 			style = 2;
 			break;
 		case 14:
-			// The x coordinate reuses pointerDepth, which equals -2.2.
-			transform.position = new Vector3( pointerDepth, -6.7f, pointerDepth );
+			transform.position = new Vector3( -2.2f, -6.7f, pointerDepth );
 			style = 5;
 			break;
 		case 15:

@@ -162,9 +162,7 @@ public class SquarePointerScript : MonoBehaviour
 	{
 		if(style == 2)
 		{
-            // fadeOutDelay is passed as the rotation amount, and it equals 0.25, the reverse of
-            // the style 3 turn.
-            iTween.RotateBy(gameObject, iTween.Hash("z", fadeOutDelay, "time", slideTime, "delay", slideDelay, "onComplete", "FadeOut2", "onCompleteTarget", gameObject));
+            iTween.RotateBy(gameObject, iTween.Hash("z", 0.25f, "time", slideTime, "delay", slideDelay, "onComplete", "FadeOut2", "onCompleteTarget", gameObject));
 		}
 		else
 		{
