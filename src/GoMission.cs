@@ -1,7 +1,6 @@
 /// <summary>
-/// The table of the 250 "Go" levels of the mission map (GoSession keeps their status). The first
-/// commit ships no level data; the time limits here are a plain rule: 60 s, 5 s less every 25
-/// levels.
+/// The table of the 250 "Go" levels of the mission map (GoSession keeps their status). The time
+/// limits follow a plain rule: 60 s, 5 s less every 25 levels.
 /// </summary>
 public class GoMission
 {
