@@ -136,9 +136,9 @@ public class AccStatus
 	/// The 4th field of a friend's record from the backend is the level that friend last sent
 	/// (UpdateUserInfo's level, their Levels); kept within the mission table.
 	/// </summary>
-	public static int GetMaxLevel(int allCharacters)
+	public static int GetMaxLevel(int level)
 	{
-		return Mathf.Clamp(allCharacters, 0, Missions.info.Length);
+		return Mathf.Clamp(level, 0, Missions.info.Length);
 	}
 
 	/// <summary>
