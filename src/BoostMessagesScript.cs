@@ -42,9 +42,9 @@ public class BoostMessagesScript : MonoBehaviour
 	
 	void ShowLabel( int labelIndex )
 	{
-		bool bedugmode = true;
+		bool debugMode = true;
 		
-		if( !bedugmode )
+		if( !debugMode )
 		{
 			labels[ labelIndex ].gameObject.SetActive( true );
 			iTween.FadeUpdate( labels[ labelIndex ].gameObject, 0, 0 );
@@ -62,9 +62,9 @@ public class BoostMessagesScript : MonoBehaviour
 		// After the last label, the cycle repeats after a random 4 to 8 s while running; otherwise
 		// it marks itself finished so Begin can start it again.
 		if( labelIndex < labels.Length - 1 ) {	
-			if( bedugmode )
+			if( debugMode )
 			{	
-				// With bedugmode set, this recurses through every label at once without showing
+				// With debugMode set, this recurses through every label at once without showing
 				// any of them.
 				ShowLabel( labelIndex + 1 );	
 			}
