@@ -22,7 +22,7 @@ public class BackgroundScript : MonoBehaviour
 	
 	private void Awake()
 	{
-		spriteRenderer = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>();
+		spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
 		float heightPerWidthRatio = (float)Screen.height / (float)Screen.width;
 		
 		// A height-to-width ratio above 1.66 counts as a tall screen; for example, 1136/640 =

@@ -12,10 +12,9 @@ public class BackgroundShadow : MonoBehaviour
 	public void Refresh ()
 	{
 		float parentHeight = parent.sprite.bounds.size.y;
-		float bound = BackgroundScript.partBorder;
 		// Height is how much of the parent lies below the part border, clamped to the parent's
 		// height.
-		float height = bound + parentHeight / 2 - parent.transform.position.y;
+		float height = BackgroundScript.partBorder + parentHeight / 2 - parent.transform.position.y;
 		// Nothing of the parent is below the border, so no shadow is drawn.
 		if (height <= 0) {
 			gameObject.SetActive (false);
@@ -43,7 +42,6 @@ public class BackgroundShadow : MonoBehaviour
 			location = new Rect (0, 0, 0, 0);
 			transform.localPosition = Vector3.back * 13.8f;
 		}
-		Sprite shadow = parent.sprite.GetArea (location);
-		painter.sprite = shadow;
+		painter.sprite = parent.sprite.GetArea (location);
 	}
 }
