@@ -16,9 +16,9 @@ public class GoSession : MonoBehaviour
 		if (PlayerPrefs.HasKey (keySession)) {
 			string info = PlayerPrefs.GetString (keySession);
 			// A stored string is parsed into 250 entries, the same count the fresh array uses.
-			levelStatus = calvovo.Parse.IntArray (info, 250);
+			levelStatus = calvovo.Parse.IntArray (info, GoMission.levelCount);
 		} else {
-			levelStatus = new int[250];
+			levelStatus = new int[GoMission.levelCount];
 			// A fresh save starts every 25th mission from 25 on at status 1; mission 0 stays 0, so
 			// GetNextMission returns 0.
 			levelStatus [25] = 1;
@@ -55,7 +55,7 @@ public class GoSession : MonoBehaviour
 	/// </summary>
 	public int GetNextMission ()
 	{
-		for (int i=0; i<250; ++i) {
+		for (int i=0; i<GoMission.levelCount; ++i) {
 			if (levelStatus [i] == 0) {
 				return i;
 			}
