@@ -120,8 +120,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 
 	/// <summary>
 	/// Maps each AppScene to its index in menus, so None maps to -1 (no menu) and every other scene
-	/// to its value minus one; Count has no entry. The hard-coded sceneMenu[7] elsewhere is the
-	/// MissionsScrollMenu menu and sceneMenu[8] is the ClassicScene menu.
+	/// to its value minus one; Count has no entry.
 	/// </summary>
 	private	int[]	sceneMenu = new int[] {     -1	,   0   ,   1   ,   2	,	3		,	4		,	5		,	6		,	7		,	8		,	9       };
 
@@ -149,7 +148,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 				case AppScene.BoostMenu:	{
 					if(menus[sceneMenu[(int)currentPhase]].AllowsInput)	{
 						TapBoostBack();
-					}	else if(menus[sceneMenu[7]].AllowsInput)	{
+					}	else if(menus[sceneMenu[(int)AppScene.MissionsScrollMenu]].AllowsInput)	{
 						TapMissionBack();
 					}
 				}	break;
@@ -161,7 +160,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 				case AppScene.ClassicScene:	{
 					if(menus[sceneMenu[(int)currentPhase]].AllowsInput)	{
 						TableScript.Default.TapPause();
-					}	else if(menus[sceneMenu[7]].AllowsInput)	{
+					}	else if(menus[sceneMenu[(int)AppScene.MissionsScrollMenu]].AllowsInput)	{
 						TapMissionBack();
 					}
 				}	break;
@@ -435,28 +434,28 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 			OverlayScript.Default.SetTapCallback(0,gameObject,"PauseQuit");
 			OverlayScript.Default.SetTapCallback(1,gameObject,"PauseBack");
 			// On the first game, pausing offers a quit dialog instead of the missions panel.
-			menus[sceneMenu[8]].BlockInput(false);
+			menus[sceneMenu[(int)AppScene.ClassicScene]].BlockInput(false);
 		}	else	{
 			iTween.MoveTo(tableCtrl.gameObject,Vector3.left * 14f,1f);
 			missionMenu.Show(1);
 
 			// Input on the missions panel is enabled only after the 1 s slide, so taps during the
 			// animation are ignored.
-			ObjectController.Default.CallBack(menus[sceneMenu[7]].gameObject,"AllowInput",1f);
-			menus[sceneMenu[8]].BlockInput(false);
+			ObjectController.Default.CallBack(menus[sceneMenu[(int)AppScene.MissionsScrollMenu]].gameObject,"AllowInput",1f);
+			menus[sceneMenu[(int)AppScene.ClassicScene]].BlockInput(false);
 		}
 	}
 
 	public void PauseQuit()	{
 		OverlayScript.Default.Hide();
 		TableScript.Default.TapQuitGame();
-		menus[sceneMenu[8]].AllowInput(false);
+		menus[sceneMenu[(int)AppScene.ClassicScene]].AllowInput(false);
 	}
 
 	public	void PauseBack()	{
 		OverlayScript.Default.Hide();
 		TableScript.Default.TapResume();
-		menus[sceneMenu[8]].AllowInput(false);
+		menus[sceneMenu[(int)AppScene.ClassicScene]].AllowInput(false);
 	}
 	
 	public void ShowEndMessage(BlastBall.EndType endType)	{
@@ -465,7 +464,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 		iTween.MoveTo(tableCtrl.gameObject,Vector3.left * 14f,1f);
 		missionMenu.Show(2);
 
-		ObjectController.Default.CallBack(menus[sceneMenu[7]].gameObject,"AllowInput",1f);
+		ObjectController.Default.CallBack(menus[sceneMenu[(int)AppScene.MissionsScrollMenu]].gameObject,"AllowInput",1f);
 	}
 	
 	/// <summary>
