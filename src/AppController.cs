@@ -656,9 +656,9 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
     }
 
     public bool CurrentMissionCompleted(int index) {
-        // Missions come in groups of three per level block. Levels / 3 * 3 rounds down to the
-        // start of the block, so Levels 7 with index 1 reads Missions.info[7].
-        return GetMission(index) == Missions.info[Levels / 3 * 3 + index].goal;
+        // Missions come in groups of three per level block. Levels / perLevel * perLevel rounds
+        // down to the start of the block, so Levels 7 with index 1 reads Missions.info[7].
+        return GetMission(index) == Missions.info[Levels / Missions.perLevel * Missions.perLevel + index].goal;
     }
     public int CurrentMissionByte() {
         // Builds a 3-bit mask with one bit per mission slot (1, 2, 4). JustAdvanced sets all
@@ -1203,13 +1203,13 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 	public bool MissionCompleted(MissionType missionType)	{
 		// A MissionType value divided by 3 is its level group, and the value modulo 3 is its slot.
 		// Groups before the current one count as done, and groups after it count as not done.
-		int Level = (int)missionType/3;
+		int Level = (int)missionType/Missions.perLevel;
 		if(Level < LevelGroup)	{
 			return true;
 		}	else if(Level > LevelGroup)	{
 			return false;
 		}
-		return AccSession.CurrentStatus.MissionCompleted((int)missionType%3);
+		return AccSession.CurrentStatus.MissionCompleted((int)missionType%Missions.perLevel);
 	}
 	
 	public bool MissionCompleted(int mission)	{
@@ -1217,7 +1217,7 @@ public class AppController : aBranch , aButtonDelegate,MissionsDelegate {
 	}
 	
 	public void DidCompleteMission(MissionType missionType,int info)	{
-		int mission = (int)missionType%3;
+		int mission = (int)missionType%Missions.perLevel;
 		// Info codes: -1 resets the slot to 0. 11 adds 1 unless the slot is already 1. 12 adds 2
 		// unless it is already 2. Both 0 and 1 add one step.
 		if(info == -1)	{
