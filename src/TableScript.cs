@@ -998,7 +998,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                         if(orb / 8 == 4 && orb % 8 == 5 && game.DidTapOrb(orb / 8, orb % 8)) {
                             didTapSecondBlackSpecial = true;
                             TutorialController.Default.RemoveOrbPointers();
-                            TutorialController.Default.NexSubPhase();
+                            TutorialController.Default.NextSubPhase();
                             
                             SoundController.Default.PlayClip(orbUseSpecialA);
                             return;
@@ -1116,7 +1116,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                     if(game.DidTapOrb(orbOrPowerSquare / 8, orbOrPowerSquare % 8)) {
                         didTapFirstWhiteSpecial = true;
                         TutorialController.Default.RemoveOrbPointers();
-                        TutorialController.Default.NexSubPhase();
+                        TutorialController.Default.NextSubPhase();
                         SoundController.Default.PlayClip(orbUseSpecialA);
                         return;
                     }
@@ -1131,7 +1131,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                     if(game.DidTapOrb(orbOrPowerSquare / 8, orbOrPowerSquare % 8)) {
                         didTapFirstBlackSpecial = true;
                         TutorialController.Default.RemoveOrbPointers();
-                        TutorialController.Default.NexSubPhase();
+                        TutorialController.Default.NextSubPhase();
                         SoundController.Default.PlayClip(orbUseSpecialA);
                         return;
                     }
@@ -1146,7 +1146,7 @@ public class TableScript : MonoBehaviour, aButtonDelegate {
                     if(game.DidTapOrb(orbOrPowerSquare / 8, orbOrPowerSquare % 8)) {
                         didTapSecondWhiteSpecial = true;
                         TutorialController.Default.RemoveOrbPointers();
-                        TutorialController.Default.NexSubPhase();
+                        TutorialController.Default.NextSubPhase();
                         SoundController.Default.PlayClip(orbUseSpecialA);
                         return;
                     }

@@ -73,7 +73,7 @@ public class TutorialController : MonoBehaviour
 	public void SetPhase(TutorialPhase phase)
 	{
 		Debug.Log("TutorialController: SetPhase("+phase+")");
-		// Every phase change restarts the sub-step count, so NexSubPhase always begins from the
+		// Every phase change restarts the sub-step count, so NextSubPhase always begins from the
 		// first pointer layout.
 		subPhase = 0;
 		
@@ -242,7 +242,7 @@ public class TutorialController : MonoBehaviour
 			break;
 		
 		case TutorialPhase.SpecialRotateBall:
-			// Sub-step 0 points at the ball to select; after NexSubPhase, the next step points at
+			// Sub-step 0 points at the ball to select; after NextSubPhase, the next step points at
 			// the destination square.
 			if(subPhase == 0) {
 				GameObject orb2 = Instantiate(tutorialOrbPrefab) as GameObject;
@@ -360,7 +360,7 @@ public class TutorialController : MonoBehaviour
 	/// <summary>
 	/// Advances within the current phase and rebuilds its pointers without calling EndPhase.
 	/// </summary>
-	public void NexSubPhase()
+	public void NextSubPhase()
 	{
 		Debug.Log("Tutorial Controller: Next SubPhase");
 		subPhase++;
