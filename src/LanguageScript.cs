@@ -199,7 +199,7 @@ public class LanguageScript
 		new string[] {"Te permite destornillar\nuna bola atornillada.", "Las bolas especiales explotarán al\nfinal de la partida y sus puntos se\nagregarán a tu puntuación final.", "Te permite desactivar una bomba.","Deshacer tu último movimiento.","Tu partida empieza con una\nbola especial de cada color.","Obtienes una puntuación\n10% más alta", "Aumenta por 10 la\ncantidad de bolas.", "Hacer explotar una fila con 8 bolas\nmaximiza tu multiplicador.", "El multiplicador bajará de\nnivel después de dos turnos.", "Un nivel más del multiplicador\nestará disponible."}
 	};
 
-	private static readonly string[][] boostMesssages = {
+	private static readonly string[][] boostMessages = {
 		new string[] {"Boosts", "You unlock a new boost\nevery day you play.", "You can use 6 boosts at most.\nDeselect one first.", "Select a boost to\nsee its description."}, 
 		new string[] {"Boosts", "Je speelt elke dag\neen nieuwe Boost vrij.", "Je kan maar 6 Boosts selecteren.\nDe-selecteer eerst een andere.", "Selecteer een power-up\nom de beschrijving te zien."}, 
 		new string[] {"Booster", "Wenn Sie jeden Tag spielen, wird jeden\ntag ein neuer Booster freigeschaltet.", "Es können höchstens 6 Booster\n eingesetzt werden. Bitte einen abwählen.", "Dies sind deine Power-Ups.\nTippe, um die\nBeschreibung zu sehen."},
@@ -245,7 +245,7 @@ public class LanguageScript
 		helpText3,
 		boostTitles,
 		boostDescriptions,
-		boostMesssages,
+		boostMessages,
 		missionMessages,
 		systemMessages
 	};
@@ -291,8 +291,8 @@ public class LanguageScript
 	/// outside the table throw. The method returns null, not an empty string, when the slot holds
 	/// -1, so callers can tell that no button is wanted.
 	/// </summary>
-	public static string GetButtonText(int index, int index2){
-		int textId = overlayButtons[index,index2];
+	public static string GetButtonText(int index, int button){
+		int textId = overlayButtons[index,button];
 		if(textId>=0){
 			return GetText(null, LanguageScript.StringType.ButtonLabels, textId);
 		}else{
