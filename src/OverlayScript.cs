@@ -268,10 +268,10 @@ public class OverlayScript : aBranch, aButtonDelegate
         
         // Uses style before it is reset to None at the end of this method. The extra object is
         // deactivated in DidHideExtra once its 0.5 s fade ends.
-        int f = extra[(int)style];
-        if(f >= 0 && f < extraObjects.Length)
+        int extraIndex = extra[(int)style];
+        if(extraIndex >= 0 && extraIndex < extraObjects.Length)
         {
-            iTween.FadeTo(extraObjects[f], iTween.Hash("alpha", 0f, "time", 0.5f, "oncomplete", "DidHideExtra", "oncompletetarget", gameObject, "oncompleteparams", f));
+            iTween.FadeTo(extraObjects[extraIndex], iTween.Hash("alpha", 0f, "time", 0.5f, "oncomplete", "DidHideExtra", "oncompletetarget", gameObject, "oncompleteparams", extraIndex));
         }
         
         if(showInfo[(int)style])
@@ -425,10 +425,10 @@ public class OverlayScript : aBranch, aButtonDelegate
         
         // An extra object is set to alpha 0 before it is activated, so it fades in rather than
         // popping up.
-        int e = extra[(int)style];
-        if(e >= 0 && e < extraObjects.Length)
+        int extraIndex = extra[(int)style];
+        if(extraIndex >= 0 && extraIndex < extraObjects.Length)
         {
-            GameObject g = extraObjects[e];
+            GameObject g = extraObjects[extraIndex];
             iTween.FadeUpdate(g, 0, 0);
             g.SetActive(true);
             iTween.FadeTo(g, 1f, 0.5f);
