@@ -17,15 +17,15 @@ public class ScrollListScript : MonoBehaviour {
     private int style;
 
     public GameObject AddEntry() {
-        GameObject temp = (GameObject)GameObject.Instantiate(playerEntry);
+        GameObject entry = (GameObject)GameObject.Instantiate(playerEntry);
 
         // New entries stack downward from top, spaced by distance and shifted by the current
         // scroll offset.
-        temp.transform.position = new Vector3(0.0f, top - scrollOffset - entriesList.Count * distance, 0.0f);
+        entry.transform.position = new Vector3(0.0f, top - scrollOffset - entriesList.Count * distance, 0.0f);
 
-        entriesList.Add(temp);
+        entriesList.Add(entry);
 
-        return temp;
+        return entry;
     }
 
     public void Clear() {
