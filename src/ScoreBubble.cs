@@ -21,7 +21,7 @@ public class ScoreBubble : MonoBehaviour
 	
 	void Awake ()
 	{
-		textMesh = GetComponent<TextMesh>() as TextMesh;
+		textMesh = GetComponent<TextMesh>();
 		if( textMesh == null ){
 			Debug.LogWarning( name + " : No text mesh assigned" );
 		}
