@@ -14,8 +14,7 @@ public class OfflineSession
 	/// </summary>
 	public OfflineSession()
 	{
-		GameSave save = new GameSave(0, 0, null);
-		ulong code = save.Code;
+		ulong code = new GameSave(0, 0, null).Code;
 		this.initialSave = code;
 		this.currentSave = code;
 		this.userID = 0;

@@ -54,8 +54,7 @@ public class SoundController : MonoBehaviour
 		// that is still playing.
 		if(audioSources.Count>=maxSources)
 		{
-			AudioSource toDestroy = audioSources.Dequeue();
-			Destroy (toDestroy);
+			Destroy(audioSources.Dequeue());
 		}
 	}
 	
