@@ -49,7 +49,7 @@ public class LanguageMenuScript : MonoBehaviour, aButtonDelegate
 	void TapLanguageOk ()
 	{
 		// Only indexes 0 to 3 are passed on as a language, so nothing happens with no selection.
-		if (selectedLanguage >= 0 && selectedLanguage<4) {
+		if (selectedLanguage >= 0 && selectedLanguage<(int)LanguageScript.Languages.Count) {
 			AppController.Default.DidSelectLanguage ((LanguageScript.Languages)selectedLanguage);
 		}
 	}
