@@ -24,7 +24,7 @@ public class TutorialChatScript : MonoBehaviour
 			iTween.MoveTo(gameObject, new Vector3(0,6.5f,-4), 1.0f);
 			
 			// Types 24–26 hide the professor, and Reset also moves the message left for them.
-			if(type == 24 || type == 25 || type == 26)
+			if(type == (int)TutorialPhase.SpecialBalls || type == (int)TutorialPhase.SpecialRotateBall || type == (int)TutorialPhase.SpecialChangeBall)
 			{
 				professor.gameObject.SetActive(false);
 			}
@@ -93,7 +93,7 @@ public class TutorialChatScript : MonoBehaviour
 		
 		message.text = LanguageScript.GetText(LanguageScript.StringType.TutorialMessages, currentType);
 		
-		if(currentType == 24 || currentType == 25 || currentType == 26)
+		if(currentType == (int)TutorialPhase.SpecialBalls || currentType == (int)TutorialPhase.SpecialRotateBall || currentType == (int)TutorialPhase.SpecialChangeBall)
 		{
 			message.transform.localPosition = new Vector3(-1.0f,0,0);
 			professor.gameObject.SetActive(false);
