@@ -235,8 +235,8 @@ public class aFriendsController : MonoBehaviour
 				continue; 
 			}
 			
-			int allCharacters = Parse.Int(friend[3], 0);
-			int availableLevel = AccStatus.GetMaxLevel(allCharacters);
+			int level = Parse.Int(friend[3], 0);
+			int availableLevel = AccStatus.GetMaxLevel(level);
 			
 			AddFriend(friend[0], friend[1], Parse.Int(friend[2], 0), availableLevel);
 		}

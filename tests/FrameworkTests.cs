@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 3: buttons through the touch path, delayed calls by name, the int arrays GoSession saves.
+// buttons through the touch path, delayed calls by name, the int arrays GoSession saves.
 public class FrameworkTests {
 	// Hears what a button tells its delegate.
 	class Listener : MonoBehaviour, aButtonDelegate {

@@ -4,7 +4,7 @@ using BlastBall;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the game model through GameSession's public members, called as TableScript calls them.
+// the game model through GameSession's public members, called as TableScript calls them.
 // The tutorial boards are fixed; the classic game is played on the engine's seeded Random.
 public class ModelTests {
 	public ModelTests() {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the intro, Google Play and the native alert through the Java plugin stand-in, from the
+// the intro, Google Play and the native alert through the Java plugin stand-in, from the
 // start with the typed commands.
 public class NativeTests {
 	// What the device printed (the plugin's screens, Application.OpenURL) while the commands ran.

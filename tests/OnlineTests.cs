@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: Facebook and the game's server, from the start with the typed commands, against the
+// Facebook and the game's server, from the start with the typed commands, against the
 // server stand-in on a free loopback port.
 public class OnlineTests : IDisposable {
 	readonly string store = Path.Combine(Path.GetTempPath(), "backend-" + Guid.NewGuid().ToString("N") + ".txt");
